@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class CTCatchingArea : MonoBehaviour {
+	public bool upper;
+
+	void Update() {
+		// Every piece inside this area scores one point per frame it is seen; Dest must take it
+		// out of AllSmallCookies, or it scores again.
+		foreach(CTSmallCookie ckk in CTSmallCookie.AllSmallCookies) {
+			if(!collider.bounds.Contains(((Component)ckk).gameObject.transform.position)) continue;
+
+			if(upper) {
+				// The upper area scores for player two, the lower area for player one.
+				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ++;
+				SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(true);
+			}
+			else {
+				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 ++;
+				SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false);
+			}
+			SoundEffectPlayer.Instance.PlayCollect();
+
+			ckk.Dest();
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class GSSelectRight : GSSelect {
+
+    /// <summary>
+    /// Same clips as the left arrow.
+    /// </summary>
+    public override void PlayIdle()
+    {
+        anim.Play("SelectGameIdle");
+    }
+
+    public override void PlayPress()
+    {
+        anim.Play("SelectGame");
+    }
+}

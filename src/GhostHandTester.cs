@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Debug keys: Z taps, X moves, C warps, V swipes with both callbacks.
+/// </summary>
+public class GhostHandTester : MonoBehaviour {
+
+    public Transform target;
+    public Transform target2;
+
+	void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Z))
+        {
+            SingletonMonobehaviour<GhostHand>.Instance.Touch();
+        }
+
+        if (Input.GetKeyDown(KeyCode.X))
+        {
+            SingletonMonobehaviour<GhostHand>.Instance.MoveTo(target.position, 0.3f);
+        }
+
+        if (Input.GetKeyDown(KeyCode.C))
+        {
+            SingletonMonobehaviour<GhostHand>.Instance.WarpTo(target.position);
+        }
+
+        if (Input.GetKeyDown(KeyCode.V))
+        {
+            // At 0.2 s each half of the move takes 0.04 s.
+            SingletonMonobehaviour<GhostHand>.Instance.SwipeTo(target2.position, 0.2f, Callback, Callback2);
+        }
+    }
+
+    void Callback()
+    {
+        Debug.Log("Arrived!");
+    }
+
+    void Callback2()
+    {
+        Debug.Log("Arrived 2!");
+    }
+}

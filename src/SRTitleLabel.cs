@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SRTitleLabel : SingletonMonobehaviour<SRTitleLabel> {
+
+	/// <summary>
+	/// Hides the label at once, cutting off any running animation.
+	/// </summary>
+	public void ForceOff ()
+	{
+		animation.Stop ();
+
+		UILabel label = GetComponent<UILabel> ();
+		label.enabled = false;
+	}
+}

@@ -21,7 +21,7 @@ public class BackToTitle : SingletonMonobehaviour<BackToTitle>
     {
         while (true)
         {
-            if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Begin)
+            if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Begin)
             {
                 // Input is disabled before the animation so no other button can fire during the
                 // transition.

@@ -45,7 +45,7 @@ public class EasterEgg : MonoBehaviour
     {
         while (true)
         {
-            if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Begin)
+            if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Begin)
             {
                 eggAnimation.Stop();
                 eggAnimation.Play("EasterEgg");

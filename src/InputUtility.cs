@@ -131,7 +131,7 @@ public static class InputUtility
     /// <param name="part">The horizontal screen part (One-indexed)</param>
     /// <param name="fromTotalOf">Total horizontal screen part</param>
     /// <param name="upperPart">Compare to upper part, otherwise compare to down part</param>
-    public static bool IsTouchedScreenPartHorizontal(int part, int fromTotalOf, bool upperPart)
+    public static bool IsTouchedScreenPartHorizontal(int part, int fromTotalOf, bool upperPart = false)
     {
         // part is one-based: 1..fromTotalOf.
         if (part <= 0 || part > fromTotalOf)

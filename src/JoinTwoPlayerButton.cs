@@ -39,7 +39,7 @@ public class JoinTwoPlayerButton : MonoBehaviour
     {
         while (true)
         {
-            if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Begin)
+            if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Begin)
             {
                 // This static flag is reset to false in Start and set true on a join.
                 playing2p = true;

@@ -99,7 +99,7 @@ public class MatchResultScreen : MonoBehaviour
         {
             if (state == 2)
             {
-                if (InputUtility.GetTouchStateInSprite(toTitle1PArea) == InputUtility.TouchState.Begin)
+                if (InputUtility.GetTouchStateInSprite(toTitle1PArea) == TouchState.Begin)
                 {
                     toTitle1PAnim.Play("ButtonPress");
                     state = 3;
@@ -117,7 +117,7 @@ public class MatchResultScreen : MonoBehaviour
                         
                     SceneTransitionManager.ToTitleScreen();
                 }
-                else if (InputUtility.GetTouchStateInSprite(toTitle2PArea) == InputUtility.TouchState.Begin && !MatchManager.isAi)
+                else if (InputUtility.GetTouchStateInSprite(toTitle2PArea) == TouchState.Begin && !MatchManager.isAi)
                 {
                     toTitle2PAnim.Play("ButtonPress");
                     state = 3;
@@ -133,7 +133,7 @@ public class MatchResultScreen : MonoBehaviour
                              
                     SceneTransitionManager.ToTitleScreen();
                 }
-                else if (InputUtility.GetTouchStateInSprite(rematch1PArea) == InputUtility.TouchState.Begin)
+                else if (InputUtility.GetTouchStateInSprite(rematch1PArea) == TouchState.Begin)
                 {
                     state = 3;
                     
@@ -185,7 +185,7 @@ public class MatchResultScreen : MonoBehaviour
                     MatchManager.BeginMatch(MatchManager.isPlayingRandom, MatchManager.isAi, MatchManager.isHardAi);
 
                 }
-                else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == InputUtility.TouchState.Begin && !MatchManager.isAi)
+                else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == TouchState.Begin && !MatchManager.isAi)
                 {
                     state = 3;
                      SingletonMonobehaviour<MusicPlayer>.Instance.Stop();                

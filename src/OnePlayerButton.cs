@@ -24,7 +24,7 @@ public class OnePlayerButton : MonoBehaviour
     {
         while (true)
         {
-            if (InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Begin)
+            if (InputUtility.GetTouchStateInSprite(sr) == TouchState.Begin)
             {
                 foreach (var g in turnOffs)
                 {

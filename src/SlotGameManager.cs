@@ -72,7 +72,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
         if (isRandomMode && State == 0)
         {
             Vector3 soundPos;
-            if (!skip && InputUtility.GetTouchStateAnywhere(out soundPos) == InputUtility.TouchState.Began)
+            if (!skip && InputUtility.GetTouchStateAnywhere(out soundPos) == TouchState.Began)
             {
                 skip = true;
                 Time.timeScale = kTimescale;

@@ -198,7 +198,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
       Vector3 touchPosition;
       // A skip is taken only before the pages have started; after that, teachPagesRoutine is
       // non-null and touches go to page advancing.
-      if (InputUtility.GetTouchStateAnywhere(out touchPosition) == InputUtility.TouchState.DOWN && teachPagesRoutine == null) {
+      if (InputUtility.GetTouchStateAnywhere(out touchPosition) == TouchState.DOWN && teachPagesRoutine == null) {
         SoundEffectPlayer.Instance.PlayClick();
         base.StopCoroutine(introRoutine);
         // Jumps every intro animation to its end state, so the screen looks the same as after a
@@ -517,7 +517,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
     while (true) {
 
       // The last argument selects the half: false is below, true is above.
-      if ((InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, InputUtility.TouchState.HOLD, false))
+      if ((InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, TouchState.HOLD, false))
           && !belowHolding
           && !clickOnPauseBottom) { //Bug 35550 - Tutorial: overlap of BGColor & Triangle - corrected the sounds as well
         IndexAdvance(false);
@@ -527,7 +527,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
       }
 
       //Bug 35550 - Corrected to prevent issue in AI. Didn't use CanSkip variable as it was being used elsewhere too
-      if (!MatchManager.isAi && (InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, InputUtility.TouchState.HOLD, true)) 
+      if (!MatchManager.isAi && (InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, TouchState.HOLD, true)) 
           && !aboveHolding  
           && !clickOnPauseTop) {
         IndexAdvance(true);

@@ -27,7 +27,7 @@ public class TwoPlayerButton : MonoBehaviour
 	{
 		while(true)
 		{
-			if(InputUtility.GetTouchStateInSprite(sr) == InputUtility.TouchState.Began)
+			if(InputUtility.GetTouchStateInSprite(sr) == TouchState.Began)
 			{
 				foreach(GameObject g in turnOffs) g.SetActive(false);
 				

@@ -19,6 +19,15 @@ public static class InputUtility
 
     private delegate bool InBoundCondition(Vector3 position, Bounds bounds);
 
+    /// <summary>
+    /// A horizontal screen part: the left or right half of the width.
+    /// </summary>
+    public enum HorizontalState
+    {
+        LEFT,
+        RIGHT
+    }
+
     public static InputMode GetInputMode()
     {
         return InputMode.Touches;
@@ -154,6 +163,17 @@ public static class InputUtility
         
         Bounds tempBounds = new Bounds(pivot, size);
         return IsTouched(tempCondition, tempBounds);
+    }
+
+    /// <summary>
+    /// True while a touch in that half of the width, on the lower or upper half, is in that state.
+    /// </summary>
+    public static bool IsTouchedScreenPartHorizontal(HorizontalState part, TouchState state, bool upperPart)
+    {
+        float partWidth = Screen.width / 2;
+        Vector3 pivot = new Vector3((int)part * partWidth + partWidth / 2f, upperPart ? Screen.height * 3 / 4 : Screen.height / 4, 0f);
+        Vector3 size = new Vector3(partWidth, Screen.height / 2, 1f);
+        return GetTouchState(IsPixelTouchInPixelBounds, new Bounds(pivot, size)) == state;
     }
 
     public static TouchState GetTouchStateInSprite(SpriteRenderer sr)

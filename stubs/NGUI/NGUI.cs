@@ -33,7 +33,6 @@ public class UISprite : MonoBehaviour
 {
     string mSpriteName;
     Color mColor = Color.white;
-    int pixelPerfectCount;
 
     public string spriteName
     {
@@ -53,11 +52,8 @@ public class UISprite : MonoBehaviour
         set { mColor.a = value; }
     }
 
-    /// <summary>Resizes the widget to its sprite's pixel size; there is no atlas, so this only counts the calls.</summary>
-    public void MakePixelPerfect() { pixelPerfectCount++; }
-
-    /// <summary>How many times MakePixelPerfect was called (for a test to read).</summary>
-    public int PixelPerfectCount { get { return pixelPerfectCount; } }
+    /// <summary>Resizes the widget to its sprite's pixel size; there is no atlas, so it does nothing.</summary>
+    public void MakePixelPerfect() { }
 }
 
 /// <summary>A UI panel; the scripts only show/hide and turn its game object.</summary>

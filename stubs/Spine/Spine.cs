@@ -86,8 +86,6 @@ namespace Spine
             if (trackIndex >= 0 && trackIndex < tracks.Count) tracks[trackIndex] = null;
         }
 
-        public void ClearTracks() { tracks.Clear(); }
-
         /// <summary>Advances every track by delta seconds (times TimeScale), starting queued entries whose time came.</summary>
         public void Update(float delta)
         {

@@ -73,6 +73,32 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A script's serialized fields as the engine gives them: an array or list is empty, not
+        /// null, and a serializable class field holds an object.
+        /// </summary>
+        internal static void InitSerialized(object o, int depth = 0)
+        {
+            if (depth > 4) return;
+            for (Type t = o.GetType(); t != null && t.Assembly != engineAssembly && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Flags))
+                {
+                    if (!Serialized(f) || f.GetValue(o) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && !ft.IsAbstract
+                             && ft.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                    {
+                        object v = Activator.CreateInstance(ft, true);
+                        InitSerialized(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+            }
+        }
+
         static bool Serialized(FieldInfo f)
         {
             if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) return false;

@@ -145,6 +145,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.InitSerialized(c);
             AttachComponent(c);
             Engine.ComponentAdded(c);
             return c;

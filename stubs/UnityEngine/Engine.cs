@@ -324,13 +324,13 @@ namespace UnityEngine
     /// <summary>Finds and calls methods by name, as the engine's messages do.</summary>
     internal static class Messages
     {
-        static readonly Dictionary<string, MethodInfo> cache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> cache = new Dictionary<(Type, string, int), MethodInfo>();
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         /// <summary>The most derived method of that name taking that many parameters, of any access.</summary>
         internal static MethodInfo Find(Type type, string name, int parameters)
         {
-            string key = type.FullName + ":" + name + ":" + parameters;
+            var key = (type, name, parameters);
             MethodInfo found;
             if (cache.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)

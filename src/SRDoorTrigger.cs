@@ -23,7 +23,7 @@ public class SRDoorTrigger : SRTrigger
                 break;
         }
 
-        
+        SRMessageLabel.Instance.ShowMessage(messageText);
     }
 
     protected override void OffEvent() { }

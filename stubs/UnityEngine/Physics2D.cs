@@ -108,6 +108,8 @@ namespace UnityEngine
         public float gravityScale = 1f;
         public bool isKinematic;
         public float mass = 1f;
+        /// <summary>Linear drag: each step the velocity is damped by 1 / (1 + step × drag).</summary>
+        public float drag;
         internal Vector2 pendingForce;
         internal float pendingTorque;
 
@@ -206,6 +208,7 @@ namespace UnityEngine
                 if (!body.isKinematic)
                 {
                     body.velocity = body.velocity + (new Vector2(0f, Gravity * body.gravityScale) + body.pendingForce / body.Mass) * dt;
+                    body.velocity = body.velocity * (1f / (1f + dt * body.drag));
                     body.angularVelocity += body.pendingTorque / body.Inertia * dt * Mathf.Rad2Deg;
                 }
                 body.pendingForce = Vector2.zero;

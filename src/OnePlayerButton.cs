@@ -57,7 +57,7 @@ public class OnePlayerButton : MonoBehaviour
                 SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
                 yield return new WaitForSeconds(1f);
                 InputUtility.EnableInput();
-                MatchManager.BeginMatch(isPlayingRandom: false, isPlayingWithAI: true, isPlayingHardAI: false);
+                MatchManager.BeginMatch(isRandom: false, ai: true, hardAi: false);
             }
             yield return null;
         }

@@ -123,10 +123,11 @@ namespace Tests
         public void TheMemorialHallButtonRequestsTheSecretRoomWithoutTheMusic()
         {
             var play = TitleAfterIntro();
+            MusicPlayer titleMusic = MusicPlayer.Instance;
             Assert.True(play.Host.Tap("MemorialHallButton"));
             play.Host.Wait(1.35f);
             Assert.Equal("SecretRoom", Engine.LoadRequests.Last());
-            Assert.Null(MusicPlayer.Instance);
+            Assert.True(titleMusic == null);
             AssertNoErrorsBut("SecretRoom");
         }
 

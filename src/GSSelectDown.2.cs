@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
-public class GSSelectDown : MonoBehaviour
+public partial class GSSelectDown
 {
-	public Animation anim = null;
 	public UISprite arrowSprite = null;
 	public UISprite numSprite = null;
 

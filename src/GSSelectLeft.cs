@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GSSelectLeft : GSSelect {
+public partial class GSSelectLeft : GSSelect {
 
     /// <summary>
     /// Left and right share the same clip names.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GSSelectRight : GSSelect {
+public partial class GSSelectRight : GSSelect {
 
     /// <summary>
     /// Same clips as the left arrow.

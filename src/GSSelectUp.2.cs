@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
-public class GSSelectUp : MonoBehaviour
+public partial class GSSelectUp
 {
-	public Animation anim = null;
 	public UISprite arrowSprite = null;
 	public UISprite numSprite = null;
 

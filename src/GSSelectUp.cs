@@ -1,17 +1,5 @@
 using UnityEngine;
 
-public class GSSelectUp : GSSelect
+public partial class GSSelectUp : GSSelect
 {
-    /// <summary>
-    /// Plays the idle clip of the up arrow.
-    /// </summary>
-    public override void PlayIdle()
-    {
-        anim.Play("L01SelectUpIdle");
-    }
-
-    public override void PlayPress()
-    {
-        anim.Play("L01SelectUp");
-    }
 }

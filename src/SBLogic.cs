@@ -268,7 +268,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 
 	public void StackBelowLeft()
 	{
-		if(state == SBLogicState.Playing && playerBelow.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerBelow.state == SBPlayerState.Normal)
 		{
 			playerBelow.StackLeft();
 			
@@ -285,7 +285,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 	
 	public void StackBelowCenter()
 	{
-		if(state == SBLogicState.Playing && playerBelow.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerBelow.state == SBPlayerState.Normal)
 		{
 			playerBelow.StackCenter();
 			
@@ -299,7 +299,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 	
 	public void StackBelowRight()
 	{
-		if(state == SBLogicState.Playing && playerBelow.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerBelow.state == SBPlayerState.Normal)
 		{
 			playerBelow.StackRight();
 			
@@ -314,7 +314,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 	
 	public void StackAboveLeft()
 	{
-		if(state == SBLogicState.Playing && playerAbove.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerAbove.state == SBPlayerState.Normal)
 		{
 			playerAbove.StackLeft();
 			
@@ -328,7 +328,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 	
 	public void StackAboveCenter()
 	{
-		if(state == SBLogicState.Playing && playerAbove.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerAbove.state == SBPlayerState.Normal)
 		{
 			playerAbove.StackCenter();
 			
@@ -342,7 +342,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 	
 	public void StackAboveRight()
 	{
-		if(state == SBLogicState.Playing && playerAbove.state == PlayerState.Play)
+		if(state == SBLogicState.Playing && playerAbove.state == SBPlayerState.Normal)
 		{
 			playerAbove.StackRight();
 			

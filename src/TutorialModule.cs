@@ -523,7 +523,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
         IndexAdvance(false);
         belowHolding = true;
       } else {
-        belowHolding = false;
+        belowHolding = InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, TouchState.HOLD, false);
       }
 
       //Bug 35550 - Corrected to prevent issue in AI. Didn't use CanSkip variable as it was being used elsewhere too
@@ -536,7 +536,7 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
         // Resets the upper background colour each frame it is not advancing; this can cut a
         // running flash short.
         bigColors[1].color = currentTheme.bgColor;
-        aboveHolding = false;
+        aboveHolding = InputUtility.IsTouchedScreenPartHorizontal(InputUtility.HorizontalState.RIGHT, TouchState.HOLD, true);
       }
 
       this.clickOnPauseBottom = false;

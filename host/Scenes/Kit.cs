@@ -167,6 +167,7 @@ namespace Host
             {
                 var a = Add<Animation>(clip, 0f, 0f, screen.transform);
                 Anim(a.gameObject, false, Clip(clip));
+                if (clip == "blackFade") a.gameObject.AddComponent<UISprite>();
                 typeof(PauseScreen).GetField(clip).SetValue(pause, a);
             }
             Fill(pause);

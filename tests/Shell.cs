@@ -1,0 +1,34 @@
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Steps through the game shell, for every minigame's tests.</summary>
+    public static class GameShell
+    {
+        /// <summary>
+        /// From a game scene just loaded: skips the intro with a tap, turns every teach page of P1's
+        /// half (and of P2's, unless against the computer) with a press on the half's right side,
+        /// then runs frames until the game has taken over (Event4: the match's pause is on).
+        /// </summary>
+        public static void ToPlay(GameHost host)
+        {
+            host.Wait(1.3f);
+            host.Tap(new Vector3(1.4f, -2.6f, 0f));
+            host.Wait(0.6f);
+            for (int i = 0; i < TutorialModule.Instance.teachPagesDown.Length; i++) TurnPage(host, 0, -2.6f);
+            for (int i = 0; !MatchManager.isAi && i < TutorialModule.Instance.teachPagesUp.Length; i++) TurnPage(host, 1, 2.6f);
+            for (int i = 0; i < 600 && !PauseScreen.Instance.UseCountdown; i++) host.Frames(1);
+            Assert.True(PauseScreen.Instance.UseCountdown, "the game did not begin");
+        }
+
+        /// <summary>One press (held one frame) on the right side of a half turns one page.</summary>
+        public static void TurnPage(GameHost host, int finger, float y)
+        {
+            host.Down(finger, new Vector3(1.4f, y, 0f));
+            host.Frames(1);
+            host.Up(finger);
+        }
+    }
+}

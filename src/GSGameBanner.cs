@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A single game icon, with optional like and coming-soon badges drawn above it.
 /// </summary>
-public class GSGameBanner : MonoBehaviour
+public partial class GSGameBanner : MonoBehaviour
 {
     public SpriteRenderer sprite;
     public Animation anim;

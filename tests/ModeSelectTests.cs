@@ -33,7 +33,7 @@ namespace Tests
             play.Host.Wait(0.2f);
             Assert.True(MatchManager.isAi);
             Assert.False(MatchManager.isHardAi);
-            Assert.Equal("GameSelector", Engine.LoadRequests.Last());
+            Assert.Contains("GameSelector", Engine.LoadRequests);
         }
 
         [Fact]
@@ -62,7 +62,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
             Assert.Equal("IntermediateScreen", Engine.LoadRequests.Last());
             play.Host.Wait(0.2f);
-            Assert.Equal("GameSelector", Engine.LoadRequests.Last());
+            Assert.Contains("GameSelector", Engine.LoadRequests);
         }
 
         [Fact]

@@ -123,7 +123,7 @@ namespace Tests
         {
             Play play = Playing(ai: true);
             Assert.True(SBLogic.Instance.playerAbove.isAI);
-            for (int i = 0; i < 120 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Wait(1f);
+            for (int i = 0; i < 7200 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal(7, ScoreManager.Instance.ScoreP2);
             Assert.Equal(0, ScoreManager.Instance.ScoreP1);
             Assert.Equal(2, ResultInfo("judgment"));

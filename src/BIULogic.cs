@@ -150,8 +150,8 @@ public class BIULogic : SingletonMonobehaviour<BIULogic>
 
 	IEnumerator Flash()
 	{
-		CameraControl.Instance.Shake();
-		CameraControl.Instance.FlashBlink();
+		CameraControl.Instance.Shake(0.5f, 0.5f);
+		CameraControl.Instance.FlashBlink(0.06f, 1);
 
 		bgm.audio.Stop();
 

@@ -290,7 +290,7 @@ public class BFMainLogic : MonoBehaviour {
 
 		// bomb animation
 		bombAnimation.Play(bbj.transform.position, true);
-		catsBelow.Scored(arrowDown);
+		catsBelow.Scored(arrowDown, false);
 	}
 
 	public void BelowBombed() {

@@ -22,7 +22,9 @@ namespace Host
         static void AdditiveGameScene()
         {
             Kit.Pause();
-            Kit.GameCamera();
+            CameraControl control = Kit.GameCamera();
+            System.Action<CameraControl> parts;
+            if (GameCameraParts.TryGetValue(Application.loadedLevelName, out parts)) parts(control);
             var ui = Kit.Add<Camera>("GameUICamera");
             ui.transform.position = new Vector3(0f, 0f, -10f);
             ui.tag = "MainCamera";
@@ -32,6 +34,14 @@ namespace Host
             typeof(ScoreManager).GetField("scoreNumberP2", Flags).SetValue(score, new[] { ScoreNumber("ScoreP2", 2.4f, 0.6f, 180f, score.transform) });
             Kit.Music();
         }
+
+        /// <summary>
+        /// What a game scene puts on the game camera's CameraControl object, by the game scene's
+        /// name: AdditiveGameScene builds that object after the game scene, so the game's recipe
+        /// leaves this here (BombFencing's BFFollowBomb).
+        /// </summary>
+        public static readonly System.Collections.Generic.Dictionary<string, System.Action<CameraControl>> GameCameraParts =
+            new System.Collections.Generic.Dictionary<string, System.Action<CameraControl>>();
 
         const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 

@@ -187,8 +187,8 @@ public class RKPlayer : MonoBehaviour
 		EnableAllButtons();
 		Normal();
 		templateRocket.Show();
-		SpawnTemplate();
 		SpawnShooting();
+		SpawnTemplate();
 	}
 	
 	public void AnswerWrong()

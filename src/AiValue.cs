@@ -28,8 +28,8 @@ public class AiValue
         this.hard = hard;
         this.pro = pro;
         this.easyFluctuate = easyFluctuate;
-        this.hardFluctuate = hardFluctuate;
-        this.proFluctuate = proFluctuate;
+        this.hardFluctuate = normalFluctuate;
+        this.proFluctuate = hardFluctuate;
     }
 
     /// <summary>

@@ -28,6 +28,8 @@ namespace Host
             Wall("AHWallRight", 3.05f);
             DeadZone("AHDeadZoneBelow", -5f, logic.playerBelow);
             DeadZone("AHDeadZoneAbove", 5f, logic.playerAbove);
+            NoEffectZone("AHNoEffectZoneBelow", -3.9f);
+            NoEffectZone("AHNoEffectZoneAbove", 3.9f);
 
             var penguins = Kit.Add<AHPenguinManager>("AHPenguinManager");
             penguins.penguins = Enumerable.Range(0, 2).Select(i => Penguin("AHPenguin" + i, penguins.transform)).ToArray();
@@ -119,6 +121,16 @@ namespace Host
             box.size = new Vector2(6f, 1.6f);
             box.isTrigger = true;
             go.AddComponent<AHDeadZone>().player = player;
+        }
+
+        /// <summary>A trigger strip in front of a dead zone: a bomb inside it shows no wall-hit effect for the rest of the round.</summary>
+        static void NoEffectZone(string name, float y)
+        {
+            var go = Kit.Obj(name, 0f, y);
+            var box = go.AddComponent<BoxCollider2D>();
+            box.size = new Vector2(6f, 0.6f);
+            box.isTrigger = true;
+            go.AddComponent<AHNoEffectZone>();
         }
 
         static AHPenguin Penguin(string name, Transform parent)

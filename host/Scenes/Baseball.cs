@@ -32,6 +32,7 @@ namespace Host
             logic.lowerBall = Ball("PBLowerBall", -1f);
             logic.upperBall = Ball("PBUpperBall", 1f);
             logic.ballServeOffset = new Vector3(0.4f, 0.5f, 0f);
+            Kit.Add<AudioSource>("PBSwingSound", 0f, 0f, t).gameObject.AddComponent<PBSwingSound>();
 
             PBHitButton[] below = Buttons("PBBelow", true, logic.lowerCharacter, t);
             PBHitButton[] above = Buttons("PBAbove", false, logic.upperCharacter, t);

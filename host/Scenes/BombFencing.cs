@@ -47,6 +47,9 @@ namespace Host
             {
                 SpriteRenderer sr = Kit.Sprite("BFBombEffect", 0f, 0f, 2f, 2f);
                 Kit.Anim(sr.gameObject, true, Kit.Clip("BombEffect"));
+                // A round explosion that removes itself when its clip has played.
+                sr.gameObject.AddComponent<FXExplosionRound>();
+                sr.gameObject.AddComponent<DestroyWhenAnimationStop>();
                 return sr.gameObject;
             });
             Kit.Fill(logic);

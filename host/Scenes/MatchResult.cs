@@ -18,7 +18,7 @@ namespace Host
         {
             CameraControl cameraControl = Kit.GameCamera();
             Kit.Music();
-            DiscoBall(0f, 0f);
+            DiscoBall(0f, 0f).gameObject.AddComponent<IfIpadMoveBy>().moveByMaximum = 540f;
 
             var stage = Kit.Obj("Stage").transform;
             stage.localScale = new Vector3(0.01f, 0.01f, 1f);
@@ -136,6 +136,7 @@ namespace Host
         {
             var walker = Kit.Add<CharWalking>("CharWalking");
             walker.jumpAnim = Kit.Anim(walker.gameObject, false, Kit.Clip("JumpLittle", 0.3f, WrapMode.Loop));
+            walker.gameObject.AddComponent<RandomAnimationTime>();
             walker.mesh = walker.gameObject.AddComponent<MeshRenderer>();
             walker.spine = walker.gameObject.AddComponent<SkeletonAnimation>();
             return walker;

@@ -19,6 +19,10 @@ namespace Host
             Animation transition = Kit.Anim(Kit.Obj("Transition"), false, Kit.Clip("TransitionIn", 0.5f), Kit.Clip("TransitionBack", 0.3f));
             transition.gameObject.SetActive(false);
             Animation crystal = Kit.Anim(Kit.Obj("Crystal", 0f, -0.5f), false, Kit.Clip("CrystalPulseUp"), Kit.Clip("CrystalPulse"));
+            var crystalQueue = crystal.gameObject.AddComponent<AnimationAutoQueue>();
+            crystalQueue.waitForSeconds = 0.7f;
+            crystalQueue.queue = new[] { "CrystalPulseUp" };
+            crystalQueue.endingLoop = "CrystalPulse";
             GameObject touchGroup = Kit.Obj("TouchGroup", 0f, 3.5f);
 
             SpriteRenderer one = Button("OnePlayerButton", 0f, -1.5f, 3f, 1.2f, "PlayStylePress");
@@ -84,7 +88,13 @@ namespace Host
             SpriteRenderer sr = Kit.Sprite(name, x, y, 0.8f, 1f);
             var egg = sr.gameObject.AddComponent<EasterEgg>();
             egg.upper = upper;
-            egg.eggAnimation = Kit.Anim(sr.gameObject, false, Kit.Clip("EggSpawn", 0.4f), Kit.Clip("EasterEgg", 0.3f));
+            // The egg shows whole until its spawn clip ends, then hatched.
+            var shell = sr.gameObject.AddComponent<BinarySpriteChooser>();
+            shell.firstSprite = sr.sprite;
+            shell.secondSprite = UnityEngine.Sprite.Placeholder(name + "Hatched", 0.8f, 1f);
+            AnimationClip spawn = Kit.Clip("EggSpawn", 0.4f);
+            spawn.AddEvent(new AnimationEvent { time = 0.4f, functionName = "SetSecondSprite" });
+            egg.eggAnimation = Kit.Anim(sr.gameObject, false, spawn, Kit.Clip("EasterEgg", 0.3f));
             return egg;
         }
     }

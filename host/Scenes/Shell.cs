@@ -32,6 +32,7 @@ namespace Host
             var score = Kit.Add<ScoreManager>("ScoreManager");
             typeof(ScoreManager).GetField("scoreNumberP1", Flags).SetValue(score, new[] { ScoreNumber("ScoreP1", -2.4f, -0.6f, 0f, score.transform) });
             typeof(ScoreManager).GetField("scoreNumberP2", Flags).SetValue(score, new[] { ScoreNumber("ScoreP2", 2.4f, 0.6f, 180f, score.transform) });
+            Kit.Fill(Kit.Add<ScoreGauge>("ScoreGauge", 0f, 0f, score.transform));
             Kit.Music();
         }
 
@@ -148,7 +149,8 @@ namespace Host
             // the first (P1's) of each pair shows.
             t.ready = Pair<SpriteRenderer>("ReadyWord", 1f, root.transform, (go, upper) => Word(go, "Ready"));
             t.go = Pair<SpriteRenderer>("GoWord", 1f, root.transform, (go, upper) => Word(go, "Go"));
-            t.goForces = Pair<FXAnimation>("GoForce", 1f, root.transform, (go, upper) => go.AddComponent<FXAnimation>());
+            t.goForces = Pair<FXAnimation>("GoForce", 1f, root.transform, (go, upper) => Stills(go));
+            Kit.Fill(Kit.Add<VoteSkipBar>("VoteSkipBar", 0f, 0f, stage));
             return t;
         }
 
@@ -171,6 +173,16 @@ namespace Host
                 if (upper) sr.transform.localRotation = Quaternion.Euler(0f, 0f, 180f);
                 return make(sr.gameObject, upper);
             }).ToArray();
+        }
+
+        /// <summary>The "Go!" force lines: their sprite shows at once, held for a moment.</summary>
+        static FXStills Stills(GameObject go)
+        {
+            var sr = go.GetComponent<SpriteRenderer>();
+            sr.enabled = false;
+            var stills = go.AddComponent<FXStills>();
+            stills.sprites = new[] { sr };
+            return stills;
         }
 
         static SpriteRenderer Word(GameObject go, string clip)

@@ -37,12 +37,18 @@ namespace Host
             title.hardClouds = Enumerable.Range(0, 3).Select(i => Animated("HardCloud" + i, -2f + 2f * i, 4.2f, 1.5f, 0.6f, root, "CloudIn" + (i + 1), "CloudFloat" + (i + 1))).ToArray();
             title.trees = Enumerable.Range(0, 4).Select(i => Animated("Tree" + i, -2.4f + 1.6f * i, -4.8f, 1f, 0.4f, root, "TreeIn", "TreeSwing")).ToArray();
             title.transition = Animated("Transition", 0f, 0f, 6f, 10f, root, "TransitionIn", "TransitionOut");
+            // The clouds at the left and right keep to the screen's edges.
+            title.hardClouds[0].gameObject.AddComponent<ScreenBasedAdjustment>().moveLeftByPercentage = 5f;
+            title.hardClouds[2].gameObject.AddComponent<ScreenBasedAdjustment>().moveRightByPercentage = 5f;
             title.otterShooter = Kit.Add<ParticleSystem>("OtterShooter", 0f, -5f, root);
+            title.otterShooter.gameObject.AddComponent<Renderer>();
+            title.otterShooter.gameObject.AddComponent<ParticleSystemSortingLayer>().layerName = "Foreground";
             title.randomMatch = Inactive(Kit.Obj("RandomMatch", -1f, -3f, root));
             title.customMatch = Inactive(Kit.Obj("CustomMatch", 1f, -3f, root));
 
             // What pops up with the logo: the logo, TouchToStart and the buttons.
             title.logo = Animated("Logo", 0f, 2.5f, 4f, 2f, root, "LogoPopup", "LogoFloat");
+            Tilt(title.logo.transform);
 
             var review = Kit.Sprite("PleaseReview", 0f, 0.3f, 3f, 1f, root);
             title.pleaseReview = Inactive(Kit.Obj("PleaseReviewPanel", 0f, 0f, root));
@@ -82,6 +88,7 @@ namespace Host
             decoration.endYear = 2016;
             decoration.endMonth = 1;
             decoration.endDate = 4;
+            decoration.gameObject.AddComponent<SpriteChanger>().sprites = new[] { decoration.GetComponent<SpriteRenderer>().sprite, UnityEngine.Sprite.Placeholder("NewYearDecoration2", 1f, 0.5f) };
         }
 
         /// <summary>The texts and pictures that follow the language.</summary>
@@ -97,6 +104,8 @@ namespace Host
             logoText.englishGameObject = Kit.Obj("LogoTextEnglish", 0f, 0f, logoText.transform);
             logoText.thaiGameObject = Kit.Obj("LogoTextThai", 0f, 0f, logoText.transform);
             logoText.japaneseGameObject = Kit.Obj("LogoTextJapanese", 0f, 0f, logoText.transform);
+            // On a squarer screen the logo texts rise a little.
+            logoText.gameObject.AddComponent<SpriteRelateAspect>().offsetPositionToMaxScreen = new Vector3(0f, 0.4f, 0f);
 
             var subtitle = Kit.Add<SpriteRenderer>("Subtitle", 0f, 1.2f, root).gameObject.AddComponent<SpriteRendererLocalization>();
             subtitle.englishSprite = UnityEngine.Sprite.Placeholder("SubtitleEnglish", 3f, 0.4f);
@@ -115,6 +124,18 @@ namespace Host
                 Note("Three points win the match.", "ได้สามแต้มชนะทั้งแมตช์"),
             };
             note.noteDataRare = new[] { Note("Some records hide in the memorial hall.", "บางสถิติซ่อนอยู่ในหอเกียรติยศ") };
+        }
+
+        /// <summary>The logo leans with the phone between its borders (TitleTiltRecognition).</summary>
+        static void Tilt(Transform logo)
+        {
+            var tilt = logo.gameObject.AddComponent<TitleTiltRecognition>();
+            tilt.leftBorder = Kit.Obj("TiltLeft", -0.3f, 2.5f, logo.parent).transform;
+            tilt.rightBorder = Kit.Obj("TiltRight", 0.3f, 2.5f, logo.parent).transform;
+            tilt.upBorder = Kit.Obj("TiltUp", 0f, 2.7f, logo.parent).transform;
+            tilt.downBorder = Kit.Obj("TiltDown", 0f, 2.3f, logo.parent).transform;
+            tilt.horizontalMax = 0.5f;
+            tilt.verticalMax = 0.5f;
         }
 
         static RandomNote.RandomNoteData Note(string english, string thai)

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -8,17 +7,6 @@ namespace Tests
     /// <summary>AirHockey: sliders move the heads, the bomb rallies between them, dead zones score, the computer plays P2.</summary>
     public class AirHockeyTests
     {
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("AirHockey");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         static AHBomb Bomb { get { return AHLogic.Instance.bomb; } }
 
         static float VelocityY() { return Bomb.GetComponent<Rigidbody2D>().velocity.y; }
@@ -29,15 +17,10 @@ namespace Tests
             play.Host.Move(0, new Vector3(x, -4.3f, 0f));
         }
 
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void P1KeepingItsHeadUnderTheBombWhileP2StaysAsideWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("AirHockey");
             play.Host.Down(0, GameHost.PointOf(GameHost.Named("AHButtonBelow")));
             play.Host.Down(1, GameHost.PointOf(GameHost.Named("AHButtonAbove")));
             play.Host.Move(1, new Vector3(-2.3f, 4.3f, 0f));
@@ -55,16 +38,16 @@ namespace Tests
             Assert.True(returned);
             Assert.Equal(7, ScoreManager.Instance.ScoreP1);
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Bombed", ResultInfo("valueDescribeText"));
-            Assert.Equal("Times", ResultInfo("valueUnitText"));
+            Assert.Equal(1, GameShell.Result("judgment"));
+            Assert.Equal("Bombed", GameShell.Result("valueDescribeText"));
+            Assert.Equal("Times", GameShell.Result("valueUnitText"));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void ABombReachingTheLowerDeadZoneScoresForP2()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("AirHockey");
             play.Host.Down(0, GameHost.PointOf(GameHost.Named("AHButtonBelow")));
             for (int i = 0; i < 600 && ScoreManager.Instance.ScoreP2 == 0; i++)
             {
@@ -81,7 +64,7 @@ namespace Tests
         [Fact]
         public void AgainstTheComputerItsHeadMovesTowardsTheBomb()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("AirHockey", ai: true);
             Assert.True(AHLogic.Instance.playerAbove.isAI);
             Transform head = AHLogic.Instance.playerAbove.characterHead.transform;
             play.Host.Down(0, GameHost.PointOf(GameHost.Named("AHButtonBelow")));

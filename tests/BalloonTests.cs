@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,26 +7,10 @@ namespace Tests
     /// <summary>Balloon (BIU): pumping, leaking, bursting, and the computer's pumping.</summary>
     public class BalloonTests
     {
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("Balloon");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void P1TappingFastBurstsP2sBalloonAndWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Balloon");
             Assert.Equal(BIULogicState.Playing, BIULogic.Instance.state);
             for (int i = 0; i < 70 && BIULogic.Instance.state == BIULogicState.Playing; i++) play.Host.Tap("BlowButtonBelow");
             Assert.Equal(BIULogicState.Ended, BIULogic.Instance.state);
@@ -40,7 +23,7 @@ namespace Tests
             Assert.DoesNotContain("Result", Engine.LoadRequests);
             for (int i = 0; i < 120 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
+            Assert.Equal(1, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
 
@@ -65,7 +48,7 @@ namespace Tests
         [Fact]
         public void AirLeaksDownToTheFloorReached()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Balloon");
             BIUPlayer above = BIULogic.Instance.playerAbove;
             for (int i = 0; i < 24; i++) play.Host.Tap("BlowButtonBelow");
             Assert.InRange(above.air, 20.1f, 24f);
@@ -81,14 +64,14 @@ namespace Tests
         [Fact]
         public void AgainstTheComputerItsPumpingGoesOnByItself()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("Balloon", ai: true);
             Assert.True(BIULogic.Instance.playerAbove.isAI);
             Assert.False(BIULogic.Instance.playerAbove.blowButton.renderer.enabled);
             play.Host.Wait(5f);
             Assert.True(BIULogic.Instance.playerBelow.air > 2f);
             Assert.Equal(0f, BIULogic.Instance.playerAbove.air);
             for (int i = 0; i < 7200 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
-            Assert.Equal(2, ResultInfo("judgment"));
+            Assert.Equal(2, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
     }

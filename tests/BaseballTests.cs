@@ -11,25 +11,9 @@ namespace Tests
     {
         static readonly string[] Lanes = { "Left", "Center", "Right" };
 
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("Baseball");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         static bool Is(string field)
         {
             return (bool)typeof(PBBaseballLogic).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(PBBaseballLogic.Instance);
-        }
-
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         /// <summary>The lower ball is coming down and past P1's hitting line.</summary>
@@ -65,12 +49,12 @@ namespace Tests
         [Fact]
         public void P1ReturningEachBallWhileP2MissesWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Baseball");
             for (int i = 0; i < 60 * 120 && !Engine.LoadRequests.Contains("Result"); i++) Step(play.Host);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Scored", ResultInfo("valueDescribeText"));
-            Assert.Equal("Points", ResultInfo("valueUnitText"));
+            Assert.Equal(1, GameShell.Result("judgment"));
+            Assert.Equal("Scored", GameShell.Result("valueDescribeText"));
+            Assert.Equal("Points", GameShell.Result("valueUnitText"));
             Assert.Equal(5, MatchManager.CurrentGame.p1ScoreHistory);
             Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
             Assert.Empty(Engine.Errors);
@@ -79,7 +63,7 @@ namespace Tests
         [Fact]
         public void TheWrongLaneDoesNotReturnTheBall()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Baseball");
             for (int i = 0; i < 60 * 30 && !BallAtP1(); i++)
             {
                 if (Is("isServing")) Step(play.Host);
@@ -97,7 +81,7 @@ namespace Tests
         [Fact]
         public void AgainstTheComputerTheUpperSideServesAndReturns()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("Baseball", ai: true);
             bool served = false, returned = false;
             for (int i = 0; i < 60 * 120 && !(served && returned) && !Engine.LoadRequests.Contains("Result"); i++)
             {

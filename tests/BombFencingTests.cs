@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -10,17 +9,6 @@ namespace Tests
     public class BombFencingTests
     {
         static readonly Vector3 Below = new Vector3(0f, -3f, 0f), Above = new Vector3(0f, 3f, 0f);
-
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("BombFencing");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
 
         static BFMainLogic Logic { get { return Object.FindObjectOfType<BFMainLogic>(); } }
 
@@ -42,15 +30,10 @@ namespace Tests
             host.Up(finger);
         }
 
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void P1ReturningEveryBombInReachWhileP2OnlyServesWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("BombFencing");
             for (int i = 0; i < 60 * 300 && !Engine.LoadRequests.Contains("Result"); i++)
             {
                 if (Reach(Logic.hittingZoneBelow) < 0.3f && !Flying("BBJ")) Swing(play.Host, 0, Below);
@@ -59,16 +42,16 @@ namespace Tests
             }
             Assert.Equal(7, ScoreManager.Instance.ScoreP1);
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Bombed", ResultInfo("valueDescribeText"));
-            Assert.Equal("Times", ResultInfo("valueUnitText"));
+            Assert.Equal(1, GameShell.Result("judgment"));
+            Assert.Equal("Bombed", GameShell.Result("valueDescribeText"));
+            Assert.Equal("Times", GameShell.Result("valueUnitText"));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void ASwingOutOfReachSendsNothingBackAndItsCooldownBlocksTheNextSwing()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("BombFencing");
             // Get the bomb flying at P1: P2 serves, or P1 serves and P2 returns it.
             if (Reach(Logic.hittingZoneAbove) < 0.01f) Swing(play.Host, 1, Above);
             else
@@ -93,7 +76,7 @@ namespace Tests
         [Fact]
         public void AgainstTheComputerTheUpperSideReturnsBombs()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("BombFencing", ai: true);
             int returns = 0;
             for (int i = 0; i < 60 * 120 && returns < 3 && !Engine.LoadRequests.Contains("Result"); i++)
             {

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -9,17 +8,6 @@ namespace Tests
     /// <summary>CountFrogs: count the round's frogs, confirm first, eat them.</summary>
     public class CountFrogsTests
     {
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("CountFrogs");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         /// <summary>Runs frames until the round's frogs are out and the players may count.</summary>
         static int NextRound(GameHost host)
         {
@@ -39,15 +27,10 @@ namespace Tests
             return CFLogic.Instance.lotusLeaves.Sum(l => l.GetCurrentFrogs());
         }
 
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void P1ConfirmingTheRightCountEachRoundWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("CountFrogs");
             int total = 0;
             for (int round = 0; round < 8; round++)
             {
@@ -64,7 +47,7 @@ namespace Tests
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
             Assert.Equal(total, CFLogic.Instance.playerBelow.scorePack.transform.childCount);
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
-            Assert.Equal(1, ResultInfo("judgment"));
+            Assert.Equal(1, GameShell.Result("judgment"));
             Assert.Equal(total, MatchManager.CurrentGame.p1ScoreHistory);
             Assert.Empty(Engine.Errors);
         }
@@ -72,7 +55,7 @@ namespace Tests
         [Fact]
         public void AWrongCountStunsP1AndScoresNothing()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("CountFrogs");
             CFPlayer p1 = CFLogic.Instance.playerBelow;
             int frogs = NextRound(play.Host);
             EnterBelow(play.Host, frogs + 1);
@@ -93,7 +76,7 @@ namespace Tests
         [Fact]
         public void AgainstTheComputerItConfirmsTheRightCountByItself()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("CountFrogs", ai: true);
             CFPlayer p2 = CFLogic.Instance.playerAbove;
             int frogs = NextRound(play.Host);
             for (int i = 0; i < 900 && CFLogic.Instance.state != CFLogicState.Confirm; i++) play.Host.Frames(1);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,23 +8,6 @@ namespace Tests
     /// <summary>Minions: the orbit, a press clearing the presser's strip, the turns, and the win.</summary>
     public class MinionsTests
     {
-        static Play Loaded()
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false);
-            MatchManager.StartNextCustom("Minions");
-            play.Host.Frames(1);
-            return play;
-        }
-
-        static Play Playing()
-        {
-            Play play = Loaded();
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         static MIPlayer Below { get { return UnityEngine.Object.FindObjectOfType<MILogic>().playerBelow; } }
         static MIPlayer Above { get { return UnityEngine.Object.FindObjectOfType<MILogic>().playerAbove; } }
 
@@ -47,15 +29,10 @@ namespace Tests
             Assert.True(condition(), "the awaited moment never came");
         }
 
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void SevenMinionsASideOrbitTheCentreOnlyAfterGo()
         {
-            Play play = Loaded();
+            Play play = GameShell.Started("Minions");
             play.Host.Wait(2f);
             Assert.Empty(Minions(Below).Concat(Minions(Above)));
 
@@ -77,7 +54,7 @@ namespace Tests
         [Fact]
         public void P1PressingWhenMoreOfP2sMinionsAreInItsStripWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Minions");
             for (int turn = 0; turn < 40 && !Engine.LoadRequests.Contains("Result"); turn++)
             {
                 // P1 presses when its strip holds more of P2's minions than its own; P2 passes
@@ -90,9 +67,9 @@ namespace Tests
                 play.Host.Tap("MIAboveButton");
             }
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Kill", ResultInfo("valueDescribeText"));
-            Assert.Equal("Minions", ResultInfo("valueUnitText"));
+            Assert.Equal(1, GameShell.Result("judgment"));
+            Assert.Equal("Kill", GameShell.Result("valueDescribeText"));
+            Assert.Equal("Minions", GameShell.Result("valueUnitText"));
             Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
             Assert.True(MatchManager.CurrentGame.p1ScoreHistory > 0);
             Assert.Empty(Engine.Errors);
@@ -101,7 +78,7 @@ namespace Tests
         [Fact]
         public void APressRemovesExactlyTheMinionsInThePressersStrip()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Minions");
             Until(play, () => Below.state == MIPlayerState.Normal && InStrip(Below, true).Length > 0 && InStrip(Above, true).Length > 0);
             Transform[] hitBelow = InStrip(Below, true), hitAbove = InStrip(Above, true);
             Transform[] spared = Minions(Below).Concat(Minions(Above)).Except(hitBelow).Except(hitAbove).ToArray();
@@ -115,7 +92,7 @@ namespace Tests
         [Fact]
         public void APlayerCannotPressOutOfTurn()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Minions");
             Until(play, () => Below.state == MIPlayerState.Normal);
             play.Host.Tap("MIBelowButton");
             play.Host.Wait(2.1f);

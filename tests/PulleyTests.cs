@@ -1,4 +1,3 @@
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -8,17 +7,6 @@ namespace Tests
     /// <summary>Pulley: circling one's pulley counter-clockwise lifts one's character; the top of the climb wins.</summary>
     public class PulleyTests
     {
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("Pulley");
-            play.Host.Frames(1);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         /// <summary>
         /// Presses P1's pulley 0.6 from its centre and circles the finger around it in steps of
         /// 12 a turn (counter-clockwise, or clockwise), then lifts it. The points start 15° off the
@@ -38,15 +26,10 @@ namespace Tests
             host.Up(0);
         }
 
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
         [Fact]
         public void P1CirclingCounterClockwiseWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Pulley");
             SPPlayer p1 = SPLogic.Instance.playerBelow;
             Circle(play.Host, 2 * 12);
             Assert.Equal(-4.7f + 0.16f, p1.GetHeight(), 3);
@@ -57,14 +40,14 @@ namespace Tests
             Assert.Equal(-0.7f, p1.GetHeight(), 3);
             Assert.Equal(-4.7f, SPLogic.Instance.playerAbove.GetHeight(), 3);
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
-            Assert.Equal(1, ResultInfo("judgment"));
+            Assert.Equal(1, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void CirclingClockwiseLiftsNothing()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Pulley");
             Circle(play.Host, 3 * 12, clockwise: true);
             Assert.Equal(-4.7f, SPLogic.Instance.playerBelow.GetHeight(), 3);
             Assert.Empty(Engine.Errors);
@@ -84,13 +67,13 @@ namespace Tests
         [Fact]
         public void TheComputerClimbsAndWinsWhenP1DoesNothing()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("Pulley", ai: true);
             SPLogic logic = SPLogic.Instance;
             for (int i = 0; i < 3600 && logic.state == SPLogic.LogicState.Play; i++) play.Host.Frames(1);
             Assert.Equal(-0.7f, logic.playerAbove.GetHeight(), 3);
             Assert.Equal(-4.7f, logic.playerBelow.GetHeight(), 3);
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
-            Assert.Equal(2, ResultInfo("judgment"));
+            Assert.Equal(2, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
     }

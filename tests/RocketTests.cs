@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -10,33 +9,11 @@ namespace Tests
     /// <summary>Rocket: fire on a match, "next" otherwise; hits knock off the other side's characters.</summary>
     public class RocketTests
     {
-        static Play Started(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.BeginMatch(false, ai);
-            MatchManager.StartNextCustom("Rocket");
-            play.Host.Frames(1);
-            return play;
-        }
-
-        static Play Playing(bool ai = false)
-        {
-            Play play = Started(ai);
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         static RKLogic Logic { get { return UnityEngine.Object.FindObjectOfType<RKLogic>(); } }
 
         static bool Matches(RKPlayer p) { return p.templateRocket.CompareRocket(p.shootingRocket); }
 
         static int Standing(RKPlayer p) { return p.allSpines.Count(s => !s.isDroppedDown); }
-
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
 
         /// <summary>P1's move: fire on a match (and wait out the shot), else "next".</summary>
         static void Move(GameHost host, RKPlayer p)
@@ -53,21 +30,21 @@ namespace Tests
         [Fact]
         public void P1FiringOnEveryMatchWinsWithJudgment1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Rocket");
             RKPlayer p1 = Logic.player1, p2 = Logic.player2;
             for (int i = 0; i < 200 && Standing(p2) > 0; i++) Move(play.Host, p1);
             Assert.Equal(0, Standing(p2));
             Assert.Equal(3, Standing(p1));
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
+            Assert.Equal(1, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
 
         [Fact]
         public void TheButtonsWaitForGo()
         {
-            Play play = Started();
+            Play play = GameShell.Started("Rocket");
             play.Host.Wait(2f);
             play.Host.Tap("RKFireBelow");
             play.Host.Tap("RKNextBelow");
@@ -80,7 +57,7 @@ namespace Tests
         [Fact]
         public void FiringOnAMismatchStunsAndSendsNothing()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Rocket");
             RKPlayer p1 = Logic.player1;
             Assert.False(Matches(p1));
             play.Host.Tap("RKFireBelow");
@@ -99,7 +76,7 @@ namespace Tests
         [Fact]
         public void PlannedMatchesComeEveryFiveToEightRocketsAndOthersAreBuiltAgainstTheSilhouette()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Rocket");
             RKPlayer p1 = Logic.player1;
             int sinceMatch = 0, matches = 0;
             for (int i = 0; i < 40; i++)
@@ -128,7 +105,7 @@ namespace Tests
         [Fact]
         public void RocketsFiredTogetherBounceOff()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("Rocket");
             RKPlayer p1 = Logic.player1, p2 = Logic.player2;
             while (!Matches(p1))
             {
@@ -149,10 +126,10 @@ namespace Tests
         [Fact]
         public void TheComputerWinsWhenP1DoesNothing()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("Rocket", ai: true);
             Assert.False(GameHost.Named("RKPlayerAbove").GetComponent<RKPlayer>().buttons[0].gameObject.activeSelf);
             for (int i = 0; i < 7200 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
-            Assert.Equal(2, ResultInfo("judgment"));
+            Assert.Equal(2, GameShell.Result("judgment"));
             Assert.Empty(Engine.Errors);
         }
 

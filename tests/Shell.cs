@@ -1,3 +1,4 @@
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -7,6 +8,31 @@ namespace Tests
     /// <summary>Steps through the game shell, for every minigame's tests.</summary>
     public static class GameShell
     {
+        /// <summary>A match begun (against the computer when ai) with this game picked: its scene has just loaded.</summary>
+        public static Play Started(string game, bool ai = false)
+        {
+            var play = new Play();
+            Engine.Errors.Clear();
+            MatchManager.BeginMatch(false, ai);
+            MatchManager.StartNextCustom(game);
+            play.Host.Frames(1);
+            return play;
+        }
+
+        /// <summary>The same, through the tutorial until the game has taken over.</summary>
+        public static Play Playing(string game, bool ai = false)
+        {
+            Play play = Started(game, ai);
+            ToPlay(play.Host);
+            return play;
+        }
+
+        /// <summary>What the game handed to the result screen (judgment, scores, texts).</summary>
+        public static object Result(string field)
+        {
+            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        }
+
         /// <summary>
         /// From a game scene just loaded: skips the intro with a tap, turns every teach page of P1's
         /// half (and of P2's, unless against the computer) with a press on the half's right side,

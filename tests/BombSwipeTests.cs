@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -9,16 +8,6 @@ namespace Tests
     /// <summary>BombSwipe: the bomb's slot swiped towards a player bombs them; nine rounds.</summary>
     public class BombSwipeTests
     {
-        static Play Playing(bool ai = false)
-        {
-            var play = new Play();
-            Engine.Errors.Clear();
-            MatchManager.isAi = ai;
-            play.Host.Load("BombSwipe");
-            GameShell.ToPlay(play.Host);
-            return play;
-        }
-
         static void UntilBombIsOut(GameHost host)
         {
             for (int i = 0; i < 600 && !SBFSwipeZone.Instance.IsSwipeAble(); i++) host.Frames(1);
@@ -32,11 +21,6 @@ namespace Tests
             host.Down(0, p);
             host.Move(0, p + new Vector3(0f, dy, 0f));
             host.Up(0);
-        }
-
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         [Fact]
@@ -57,9 +41,9 @@ namespace Tests
             }
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Bombed", ResultInfo("valueDescribeText"));
-            Assert.Equal("Times", ResultInfo("valueUnitText"));
+            Assert.Equal(1, GameShell.Result("judgment"));
+            Assert.Equal("Bombed", GameShell.Result("valueDescribeText"));
+            Assert.Equal("Times", GameShell.Result("valueUnitText"));
             Assert.Equal(9, MatchManager.CurrentGame.p1ScoreHistory);
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
             Assert.Empty(Engine.Errors);
@@ -68,7 +52,7 @@ namespace Tests
         [Fact]
         public void ASwipeOnAnotherSlotSendsNothingAndTheBombsSlotSwipedDownBombsP1()
         {
-            Play play = Playing();
+            Play play = GameShell.Playing("BombSwipe");
             UntilBombIsOut(play.Host);
             SBFSwipeSlot bombSlot = SBFSwipeZone.Instance.GetItemSlot();
             foreach (SBFSwipeSlot other in SBFSwipeZone.Instance.slots.Where(s => s != bombSlot)) Swipe(play.Host, other, 1f);
@@ -88,7 +72,7 @@ namespace Tests
         [Fact]
         public void TheComputerSwipesTheBombDownToP1()
         {
-            Play play = Playing(ai: true);
+            Play play = GameShell.Playing("BombSwipe", ai: true);
             Assert.True(SBFAIManager.Instance.hand.gameObject.activeSelf);
             UntilBombIsOut(play.Host);
             for (int i = 0; i < 300 && ScoreManager.Instance.ScoreP2 == 0; i++) play.Host.Frames(1);

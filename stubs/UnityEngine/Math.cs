@@ -349,8 +349,8 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
 
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
+        public static float Range(float min, float max) { return min + value * (max - min); }
+        public static float value { get { return rng.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
 
         public static Vector2 insideUnitCircle
         {

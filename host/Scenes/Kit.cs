@@ -75,18 +75,12 @@ namespace Host
             if (type == typeof(AudioClip)) return AudioClip.Placeholder(name);
             if (type == typeof(AnimationClip)) return Clip(name);
             if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return null;
+            if (type == typeof(Renderer) || type == typeof(SpriteRenderer)) return Sprite(name, 0f, 0f, 1f, 1f, parent);
             GameObject go = Obj(name, 0f, 0f, parent);
             if (type == typeof(GameObject)) return go;
             if (type == typeof(Transform)) return go.transform;
-            if (type == typeof(Renderer) || type == typeof(SpriteRenderer)) return Sprite(name, 0f, 0f, 1f, 1f, parent).gameObject.Also(g => UnityEngine.Object.DestroyImmediate(go)).GetComponent<SpriteRenderer>();
             Component comp = go.AddComponent(type == typeof(Component) || type == typeof(Behaviour) ? typeof(MonoBehaviour) : type);
             return comp;
-        }
-
-        static T Also<T>(this T value, Action<T> action)
-        {
-            action(value);
-            return value;
         }
 
         /// <summary>n blank components of this type, named name0, name1, … under parent.</summary>
@@ -118,6 +112,14 @@ namespace Host
             control.gameSetBright = Many<SpriteRenderer>("GameSetBright", 2, root.transform);
             control.gameSetDark = Many<SpriteRenderer>("GameSetDark", 2, root.transform);
             return control;
+        }
+
+        /// <summary>The disco ball: its two-frame idle animation and its spin frames.</summary>
+        public static DiscoBall DiscoBall(float x, float y)
+        {
+            SpriteRenderer sr = Sprite("DiscoBall", x, y, 1f, 1f);
+            Fill(sr.gameObject.AddComponent<SpriteTwoFrame>());
+            return Fill(sr.gameObject.AddComponent<DiscoBall>());
         }
 
         /// <summary>The music: MusicPlayer with its BgmPlayer and AudioSource.</summary>

@@ -18,7 +18,7 @@ namespace Host
         {
             CameraControl cameraControl = Kit.GameCamera();
             Kit.Music();
-            DiscoBall(0f, 0f).gameObject.AddComponent<IfIpadMoveBy>().moveByMaximum = 540f;
+            Kit.DiscoBall(0f, 0f).gameObject.AddComponent<IfIpadMoveBy>().moveByMaximum = 540f;
 
             var stage = Kit.Obj("Stage").transform;
             stage.localScale = new Vector3(0.01f, 0.01f, 1f);
@@ -80,14 +80,6 @@ namespace Host
             screen.thingsOf2P = new[] { screen.rematch2PAnim.gameObject, screen.toTitle2PAnim.gameObject };
 
             Kit.Fill(screen);
-        }
-
-        /// <summary>The disco ball: its two-frame idle animation and the three spin frames.</summary>
-        static DiscoBall DiscoBall(float x, float y)
-        {
-            SpriteRenderer sr = Kit.Sprite("DiscoBall", x, y, 1f, 1f);
-            Kit.Fill(sr.gameObject.AddComponent<SpriteTwoFrame>());
-            return Kit.Fill(sr.gameObject.AddComponent<DiscoBall>());
         }
 
         static SpriteRenderer Hidden(SpriteRenderer sr)

@@ -65,9 +65,7 @@ namespace Host
             screen.tieBreaker = BuildTieBreaker(root.transform);
             Kit.Fill(screen);
 
-            var disco = Kit.Sprite("DiscoBall", 0f, 4.2f, 1f, 1f);
-            Kit.Fill(disco.gameObject.AddComponent<SpriteTwoFrame>());
-            Kit.Fill(disco.gameObject.AddComponent<DiscoBall>());
+            Kit.DiscoBall(0f, 4.2f);
         }
 
         /// <summary>

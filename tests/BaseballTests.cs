@@ -52,9 +52,7 @@ namespace Tests
             Play play = GameShell.Playing("Baseball");
             for (int i = 0; i < 60 * 120 && !Engine.LoadRequests.Contains("Result"); i++) Step(play.Host);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, GameShell.Result("judgment"));
-            Assert.Equal("Scored", GameShell.Result("valueDescribeText"));
-            Assert.Equal("Points", GameShell.Result("valueUnitText"));
+            GameShell.AssertResult(1, "Scored", "Points");
             Assert.Equal(5, MatchManager.CurrentGame.p1ScoreHistory);
             Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
             Assert.Empty(Engine.Errors);

@@ -42,9 +42,7 @@ namespace Tests
             }
             Assert.Equal(7, ScoreManager.Instance.ScoreP1);
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
-            Assert.Equal(1, GameShell.Result("judgment"));
-            Assert.Equal("Bombed", GameShell.Result("valueDescribeText"));
-            Assert.Equal("Times", GameShell.Result("valueUnitText"));
+            GameShell.AssertResult(1, "Bombed", "Times");
             Assert.Empty(Engine.Errors);
         }
 

@@ -41,9 +41,7 @@ namespace Tests
             }
             for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, GameShell.Result("judgment"));
-            Assert.Equal("Bombed", GameShell.Result("valueDescribeText"));
-            Assert.Equal("Times", GameShell.Result("valueUnitText"));
+            GameShell.AssertResult(1, "Bombed", "Times");
             Assert.Equal(9, MatchManager.CurrentGame.p1ScoreHistory);
             Assert.Equal(0, ScoreManager.Instance.ScoreP2);
             Assert.Empty(Engine.Errors);

@@ -67,9 +67,7 @@ namespace Tests
                 play.Host.Tap("MIAboveButton");
             }
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, GameShell.Result("judgment"));
-            Assert.Equal("Kill", GameShell.Result("valueDescribeText"));
-            Assert.Equal("Minions", GameShell.Result("valueUnitText"));
+            GameShell.AssertResult(1, "Kill", "Minions");
             Assert.Equal(0, MatchManager.CurrentGame.p2ScoreHistory);
             Assert.True(MatchManager.CurrentGame.p1ScoreHistory > 0);
             Assert.Empty(Engine.Errors);

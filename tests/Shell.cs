@@ -27,6 +27,14 @@ namespace Tests
             return play;
         }
 
+        /// <summary>The game handed the result screen this judgment and these texts.</summary>
+        public static void AssertResult(int judgment, string describe, string unit)
+        {
+            Assert.Equal(judgment, Result("judgment"));
+            Assert.Equal(describe, Result("valueDescribeText"));
+            Assert.Equal(unit, Result("valueUnitText"));
+        }
+
         /// <summary>What the game handed to the result screen (judgment, scores, texts).</summary>
         public static object Result(string field)
         {

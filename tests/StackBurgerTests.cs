@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -33,11 +32,6 @@ namespace Tests
             {
                 for (int i = 0; i < n; i++) host.Tap("SBBelow" + column);
             }
-        }
-
-        static object ResultInfo(string field)
-        {
-            return typeof(ResultScreen).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         [Fact]
@@ -95,9 +89,7 @@ namespace Tests
             Assert.Empty(Engine.Errors);
             play.Host.Wait(2f);
             Assert.Equal("Result", Engine.LoadRequests.Last());
-            Assert.Equal(1, ResultInfo("judgment"));
-            Assert.Equal("Stacked", ResultInfo("valueDescribeText"));
-            Assert.Equal("Burger", ResultInfo("valueUnitText"));
+            GameShell.AssertResult(1, "Stacked", "Burger");
             Assert.Equal(7, MatchManager.CurrentGame.p1ScoreHistory);
         }
 
@@ -126,7 +118,7 @@ namespace Tests
             for (int i = 0; i < 7200 && !Engine.LoadRequests.Contains("Result"); i++) play.Host.Frames(1);
             Assert.Equal(7, ScoreManager.Instance.ScoreP2);
             Assert.Equal(0, ScoreManager.Instance.ScoreP1);
-            Assert.Equal(2, ResultInfo("judgment"));
+            Assert.Equal(2, GameShell.Result("judgment"));
         }
 
         [Fact]

@@ -246,6 +246,9 @@ namespace Host
                     case "click":
                         Click(rest);
                         break;
+                    case "look":
+                        foreach (string shown in Look.Lines(rest)) output(shown);
+                        break;
                     default:
                         output("Unknown command: " + w[0]);
                         break;

@@ -59,6 +59,8 @@ namespace Host
             p.amountButton.player = p;
             p.amountButton.numberSprites = Enumerable.Range(0, 10).Select(n => Sprite.Placeholder("CFNumber" + n, 0.6f, 0.6f)).ToArray();
             p.amountButton.numberRenderer = Kit.Sprite("CF" + side + "Number", 0f, 0f, 0.6f, 0.6f, amount.transform);
+            // The count shows 0 before the first round sets it.
+            p.amountButton.numberRenderer.sprite = p.amountButton.numberSprites[0];
 
             p.cross = Kit.Anim(Kit.Sprite("CFCross" + side, 0f, 3.2f * s, 1f, 1f, t).gameObject, false, Kit.Clip("CFCross"));
             p.character = Character("CFCharacter" + side, 1.78f * s, 2f * s, t);

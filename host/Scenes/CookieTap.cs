@@ -101,13 +101,19 @@ namespace Host
             area.gameObject.AddComponent<BoxCollider>().size = new Vector3(1.4f, 0.6f, 1f);
         }
 
-        /// <summary>A candle: its body as child 0 (with its flame) holding the jump and cheer clips.</summary>
+        /// <summary>
+        /// A candle: its body as child 0 (with its flame) holding the jump and cheer clips; the body
+        /// is hidden until its jump brings it out.
+        /// </summary>
         static CTCandleKun Candle(string name, float x, float y, float turn, Transform parent)
         {
             var candle = Kit.Add<CTCandleKun>(name, x, y, parent);
             candle.transform.localRotation = Quaternion.Euler(0f, 0f, turn);
             SpriteRenderer body = Kit.Sprite(name + "Body", 0f, 0f, 0.3f, 0.6f, candle.transform);
-            Kit.Anim(body.gameObject, false, Kit.Clip("CandleJump", 0.5f), Kit.Clip("CandleCheer", 1f, WrapMode.Loop));
+            body.enabled = false;
+            AnimationClip jump = Kit.Clip("CandleJump", 0.5f);
+            jump.SetCurve("", typeof(SpriteRenderer), "m_Enabled", AnimationCurve.Linear(0f, 1f, 0.5f, 1f));
+            Kit.Anim(body.gameObject, false, jump, Kit.Clip("CandleCheer", 1f, WrapMode.Loop));
             Kit.Add<CTCandleFlame>(name + "Flame", 0f, 0.4f, body.transform).scaleRange = 0.05f;
             return candle;
         }

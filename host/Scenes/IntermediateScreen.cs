@@ -40,7 +40,7 @@ namespace Host
 
         static Animation Piece(string name, float y, Transform parent, params AnimationClip[] clips)
         {
-            Animation a = Kit.Anim(Kit.Obj(name, 0f, y, parent), false, clips);
+            Animation a = Kit.Anim(Kit.Sprite(name, 0f, y, 1f, 1f, parent).gameObject, false, clips);
             a.gameObject.SetActive(false);
             return a;
         }

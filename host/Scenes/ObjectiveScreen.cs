@@ -28,7 +28,7 @@ namespace Host
 
         static Animation Piece(string name, float y, Transform parent, string clip)
         {
-            Animation a = Kit.Anim(Kit.Obj(name, 0f, y, parent), false, Kit.Clip(clip, 0.5f));
+            Animation a = Kit.Anim(Kit.Sprite(name, 0f, y, 1f, 1f, parent).gameObject, false, Kit.Clip(clip, 0.5f));
             a.gameObject.SetActive(false);
             return a;
         }

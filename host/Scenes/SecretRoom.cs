@@ -71,7 +71,7 @@ namespace Host
             Spot<SRRecordTrigger>("RecordsSet1", Records1X).gameSet = 1;
             Spot<SRRecordTrigger>("RecordsSet2", Records2X).gameSet = 2;
             Frame("Frame1", Frame1X, 1, rig, "Tap the mode select's eggs: lower 7, upper 7, lower 7.");
-            Frame("Frame2", Frame2X, 2, rig, "A prize for many matches played.");
+            Frame("Frame2", Frame2X, 2, rig, "Still locked.");
             Spot<SRLangEvent>("LanguageSpot", LanguageX).darkAni = darkAni;
             var door = Spot<SRDoorTrigger>("Door", DoorX);
             door.engText = "The door is locked.";

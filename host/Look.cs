@@ -18,18 +18,18 @@ namespace Host
             {
                 GameObject go = g.Key;
                 if (!string.IsNullOrEmpty(word) && go.name.IndexOf(word, System.StringComparison.OrdinalIgnoreCase) < 0) continue;
-                List<string> shown = g.Select(c => Shows(c)).Where(s => s != null).ToList();
+                Renderer r = go.GetComponent<Renderer>();
+                bool drawn = r == null || r.enabled;
+                List<string> shown = g.Select(c => Shows(c, drawn)).Where(s => s != null).ToList();
                 if (shown.Count == 0) continue;
                 Vector3 p = go.transform.position;
                 yield return string.Format(CultureInfo.InvariantCulture, "{0} ({1:0.0} {2:0.0}): {3}", go.name, System.Math.Round(p.x, 1) + 0.0, System.Math.Round(p.y, 1) + 0.0, string.Join("; ", shown));
             }
         }
 
-        /// <summary>What a component shows, or null when it shows nothing.</summary>
-        static string Shows(Component c)
+        /// <summary>What a component shows, or null when it shows nothing; drawn: its object's renderer, if any, is on.</summary>
+        static string Shows(Component c, bool drawn)
         {
-            Renderer r = c.GetComponent<Renderer>();
-            bool drawn = r == null || r.enabled;
             var label = c as UILabel;
             if (label != null) return label.enabled && label.alpha > 0f ? Quote(label.text) : null;
             var ui = c as UISprite;

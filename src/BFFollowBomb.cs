@@ -32,7 +32,7 @@ public class BFFollowBomb : MonoBehaviour
 		// Maps the bomb's x between its edges to the same fraction between the camera edges.
 		percentage = Mathf.InverseLerp(bombLeftEdge.position.x, bombRightEdge.position.x, bombTransform.position.x);
 		
-		float myPercentage = Mathf.InverseLerp(bombLeftEdge.position.x, bombRightEdge.position.x, t.position.x);
+		float myPercentage = Mathf.InverseLerp(cameraLeftEdge.position.x, cameraRightEdge.position.x, t.position.x);
 		
 		float lerping = 0f;
 		// Moves 10 % toward the target per frame, finishing in ten frames regardless of frame

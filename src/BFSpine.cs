@@ -82,6 +82,7 @@ public class BFSpine : MonoBehaviour {
 
 	public void Win() {
 		StopAllCoroutines();
+		isRepelling = false;
 		skel.timeScale = 2f;
 		skel.state.SetAnimation(0, winName, true);
 	}

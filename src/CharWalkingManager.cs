@@ -122,7 +122,7 @@ public class CharWalkingManager : MonoBehaviour
 
 				if ( state == 1 )
 				{
-					originalChar.transform.localPosition = Vector3.Slerp( startPos, endPos, rDowntime / downTime );
+					originalChar.transform.localPosition = Vector3.Lerp( startPos, endPos, rDowntime / downTime );
 				}
 			}
 			else

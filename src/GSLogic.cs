@@ -1025,12 +1025,7 @@ public class GSLogic : MonoBehaviour
                         track.banner.transform.position = new Vector3(newPx, newPy);
                         track.banner.transform.localScale = new Vector3(newS, newS, newS);
                         track.banner.sprite.sortingOrder = depth;
-                        // The colour of unavailable banners is never changed here, so the grey
-                        // tint they got at creation is kept.
-                        if (track.banner.gameInfo.isAvailable)
-                        {
-                            track.banner.sprite.color = new Color(tintWhite, tintWhite, tintWhite, alpha);
-                        }
+                        track.banner.sprite.color = new Color(tintWhite, tintWhite, tintWhite, alpha);
                     }
                     else //Sub
                     {
@@ -1053,10 +1048,7 @@ public class GSLogic : MonoBehaviour
                         track.banner.transform.position = new Vector3(newPx, newPy);
                         track.banner.transform.localScale = new Vector3(newS, newS, newS);
                         track.banner.sprite.sortingOrder = depth;
-                        if (track.banner.gameInfo.isAvailable)
-                        {
-                            track.banner.sprite.color = new Color(tintWhite, tintWhite, tintWhite, alpha);
-                        }
+                        track.banner.sprite.color = new Color(tintWhite, tintWhite, tintWhite, alpha);
                     }
                     //------
                 }

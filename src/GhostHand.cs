@@ -64,8 +64,7 @@ public class GhostHand : SingletonMonobehaviour<GhostHand> {
     {
         if (moveToRoutine != null)
         {
-            // MoveToRoutine calls started inside SwipeToRoutine are separate coroutines and are
-            // not stopped here.
+            // This is also the move of a running swipe, which SwipeToRoutine keeps here.
             StopCoroutine(moveToRoutine);
         }
 
@@ -156,8 +155,10 @@ public class GhostHand : SingletonMonobehaviour<GhostHand> {
         yield return new WaitForSeconds(pressDownTime);
 
         // Move Half.
-        yield return StartCoroutine(MoveToRoutine(middlePoint, moveTime / 2f, callbackActionHalf));
-        yield return StartCoroutine(MoveToRoutine(destination, moveTime / 2f, callbackActionFull));
+        moveToRoutine = MoveToRoutine(middlePoint, moveTime / 2f, callbackActionHalf);
+        yield return StartCoroutine(moveToRoutine);
+        moveToRoutine = MoveToRoutine(destination, moveTime / 2f, callbackActionFull);
+        yield return StartCoroutine(moveToRoutine);
         
         // Lift finger
         yield return new WaitForSeconds(pressDownTime);

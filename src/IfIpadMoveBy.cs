@@ -21,8 +21,9 @@ public class IfIpadMoveBy : MonoBehaviour {
         screenPosition = Camera.main.WorldToScreenPoint(screenPosition);
 
         Debug.Log(iPhone5Res + " " + iPadRes + " " + aspectRatio);
-        // Lerp clamps its factor to 0..1, so any aspect of 1 or more gives iPadRes.
-        float moveByFactor = Mathf.Lerp(iPhone5Res, iPadRes, aspectRatio);
+        // The aspect is first placed between the two devices' aspects (0 on an iPhone 5, 1 on an
+        // iPad); aspects outside them are clamped to the nearer one.
+        float moveByFactor = Mathf.Lerp(iPhone5Res, iPadRes, Mathf.InverseLerp(iPhone5Res, iPadRes, aspectRatio));
 
         Debug.Log(moveByFactor);
         // x is replaced outright rather than shifted; moveByMaximum is read as screen pixels here.

@@ -362,9 +362,10 @@ public class MILogic : MonoBehaviour
         float scale = obj.transform.localScale.x;
         while (scale > 0.0f)
         {
-            // Shrinks by 0.003 per frame, so a 0.1 scale takes about 34 frames, which depends on
-            // frame rate. The clamp keeps the final scale from going negative.
-            scale -= 0.003f;
+            // Shrinks by 0.18 per second (0.003 a frame at 60 fps), so a 0.1 scale is gone in
+            // about 0.56 s, within KillMinionsCo's 1 s wait at any frame rate. The clamp keeps the
+            // final scale from going negative.
+            scale -= 0.18f * Time.deltaTime;
             if (scale < 0.0f) { scale = 0.0f;}
             obj.transform.localScale = new Vector3(scale, scale);
             yield return null;

@@ -112,7 +112,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
     /// rallies start faster.
     /// </summary>
     private float startingAnimationSpeed = 0.5f;
-    private float animationSpeed = 0.3f;
+    private float animationSpeed = 0.5f;
     /// <summary>
     /// Added to animationSpeed on every successful hit, and itself grows by 0.015 after every
     /// point. Example: the second rally starts at 0.65 and each hit adds 0.135.
@@ -759,7 +759,7 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
     /// </summary>
     IEnumerator LoseEscapeRoutine(Transform transform) {
         Vector3 theBall = isUpper ? upperBall.transform.position : lowerBall.transform.position;
-        int i = theBall.x > transform.position.x ? 1 : -1;
+        int i = theBall.x > transform.position.x ? -1 : 1;
         int j = transform.position.y < 0 ? 1 : -1;
 
         FXAnimation sweatSpray = isUpper ? sweatSprayAbove : sweatSprayBelow;

@@ -47,11 +47,10 @@ public class PBCloud : MonoBehaviour {
     }
 
     IEnumerator MoveRoutine() {
-        // toRight flips the speed and boundary signs here, so MoveRoutine must run only once per
-        // cloud or they flip back.
+        // toRight makes the speed and boundary negative here, the same on every run.
         if ( toRight ) {
-            moveSpeed = -moveSpeed;
-            boundary = -boundary;
+            moveSpeed = -Mathf.Abs(moveSpeed);
+            boundary = -Mathf.Abs(boundary);
         }
 
         while ( true ) {

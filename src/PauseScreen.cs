@@ -118,6 +118,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 	
 	IEnumerator CRGoToTitle()
 	{
+		isCountdown = true;
 		SoundEffectPlayer.Instance.PlayClick();
 		var ie = CRPlayPushCircle(circleTitleAnim);
 		StartCoroutine(ie);
@@ -183,7 +184,9 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 	
 	public void Pause(bool isReverse)
 	{
-		StartCoroutine(CRPause(isReverse));
+		// A press again before IsPause is set restarts the pause instead of starting a second one.
+		StopCoroutine("CRPause");
+		StartCoroutine("CRPause", isReverse);
 	}
 	
 	IEnumerator CRPause(bool isReverse)
@@ -205,8 +208,8 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		InputUtility.DisableInput();
 		Time.timeScale = 0;
 		
-		// This coroutine is never stopped, so it keeps running after resuming.
-		StartCoroutine(CRPlayFloatingCircle());
+		// Started by name so that CRUnPause can stop it.
+		StartCoroutine("CRPlayFloatingCircle");
 		SoundEffectPlayer.Instance.PlayPause();
 		
 		// The menu is turned 180 degrees so it faces the player who paused from the opposite side.
@@ -256,6 +259,7 @@ public class PauseScreen : SingletonMonobehaviour<PauseScreen>
 		StopCoroutine(ie);
 		
 		screen.gameObject.SetActive(false);
+		StopCoroutine("CRPlayFloatingCircle");
 		
 		// Without the countdown, play resumes right after the 0.3-second push.
 		if(UseCountdown)

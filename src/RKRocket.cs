@@ -222,6 +222,8 @@ public class RKRocket : MonoBehaviour
 	
 	void OnCollisionEnter2D(Collision2D coll) 
 	{
+		// The other rocket's callback may have deflected both already.
+		if(!cc2d.enabled) return;
 		Deflect();
 		// Both rockets are deflected, so a mid-air meeting cancels both shots.
 		coll.gameObject.GetComponent<RKRocket>().Deflect();

@@ -718,7 +718,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			    					      -1.43f,
 									      -1.40f,
 									      -1.43f,
-					                      -1.48f,
+					                      -1.47f,
 								          -1.52f};
 			
 			// ScoreP1 is 1 to 7 here and selects the slot; a score of 0 or above 7 would index

@@ -16,11 +16,13 @@ public class SPStar : MonoBehaviour
     public void Shrink()
     {
         Animator ani = GetComponent<Animator>();
+        ani.speed = 1;
         ani.CrossFade("GrowThenShrink", 0.1f);
     }
     public void GrowAndSpin()
     {
         Animator ani = GetComponent<Animator>();
+        ani.speed = 1;
         ani.CrossFade("GrowThenSpin", 0.1f);
         
     }

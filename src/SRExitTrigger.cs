@@ -8,10 +8,12 @@ public class SRExitTrigger : MonoBehaviour
     bool inAction;
 
     /// <summary>
-    /// Any collider entering the trigger starts the return to the title screen.
+    /// The first collider entering the trigger starts the return to the title screen.
     /// </summary>
     void OnTriggerEnter2D(Collider2D coll)
     {
+        if (inAction) return;
+        inAction = true;
         StartCoroutine(ToTitleRoutine());
     }
 

@@ -115,7 +115,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
         targetBanner.transform.position = startPoint;
         targetBanner.sprite.sortingOrder = 9999;
 
-        float countTime = moveTime;
+        float countTime = 0;
         SoundEffectPlayer.Instance.PlaySoundByName(tackSoundMethod);
         phang.Play();
         // The banner stops where its x first reaches 0; any overshoot is snapped back so it lands

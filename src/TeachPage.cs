@@ -39,6 +39,7 @@ public class TeachPage : MonoBehaviour {
 
 	public void SlideIn (Vector3 moveToBeforeSlide)
 	{
+		slidedOut = false;
 		base.gameObject.SetActive (true);
 
 		// Only x and y are taken, so the page keeps its own z.

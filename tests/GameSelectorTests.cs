@@ -37,7 +37,15 @@ namespace Tests
             play.Host.Wait(0.5f);
             Assert.Equal("Bomb Fencing", NameShown());
             play.Host.Tap("CenterArea");
-            UntilGameLoads(play);
+            // The picked game's banner slides in from the reel's right end and stops at the centre.
+            var slid = new System.Collections.Generic.List<float>();
+            for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("AdditiveGameScene"); i++)
+            {
+                play.Host.Frames(1);
+                slid.AddRange(Object.FindObjectsOfType<GIGameBanner>().Select(b => b.transform.position.x));
+            }
+            Assert.Contains(slid, x => x > 0f && x < 4f);
+            Assert.Equal(0f, slid.Last());
 
             Assert.Equal(new[] { "BombFencing", "AdditiveGameScene" }, Engine.LoadRequests.Skip(Engine.LoadRequests.Count - 2));
             Assert.Equal("BombFencing", MatchManager.CurrentGame.systemGameName);

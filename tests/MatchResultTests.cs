@@ -122,6 +122,8 @@ namespace Tests
             Assert.True(screen.winLightAbove.activeSelf);
             Assert.False(screen.winLightBelow.activeSelf);
             Assert.All(screen.furnitureAbove, sr => Assert.Equal(screen.furnitureLit, sr.color));
+            // This 9:16 screen has an iPhone 5's aspect, so the disco ball goes to 640 × 0.5625 px: the middle.
+            Assert.Equal(0f, GameHost.Named("DiscoBall").transform.position.x, 3);
         }
     }
 }

@@ -73,15 +73,19 @@ namespace Tests
             Assert.Empty(Engine.Errors);
         }
 
-        [Fact]
-        public void APressRemovesExactlyTheMinionsInThePressersStrip()
+        /// <summary>At 30 fps (time scale 2: a frame is 1/30 s of game time) the removed minions are gone within the game's 1 s wait too.</summary>
+        [Theory]
+        [InlineData(60)]
+        [InlineData(30)]
+        public void APressRemovesExactlyTheMinionsInThePressersStrip(int fps)
         {
             Play play = GameShell.Playing("Minions");
+            Time.timeScale = 60f / fps;
             Until(play, () => Below.state == MIPlayerState.Normal && InStrip(Below, true).Length > 0 && InStrip(Above, true).Length > 0);
             Transform[] hitBelow = InStrip(Below, true), hitAbove = InStrip(Above, true);
             Transform[] spared = Minions(Below).Concat(Minions(Above)).Except(hitBelow).Except(hitAbove).ToArray();
             play.Host.Tap("MIBelowButton");
-            play.Host.Wait(0.9f);
+            play.Host.Frames(fps * 9 / 10);
             Assert.Equal(spared.OrderBy(t => t.GetHashCode()), Minions(Below).Concat(Minions(Above)).OrderBy(t => t.GetHashCode()));
             Assert.Equal(7 - hitBelow.Length, ScoreManager.Instance.ScoreP1);
             Assert.Equal(7 - hitAbove.Length, ScoreManager.Instance.ScoreP2);

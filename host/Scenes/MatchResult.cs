@@ -18,7 +18,7 @@ namespace Host
         {
             CameraControl cameraControl = Kit.GameCamera();
             Kit.Music();
-            Kit.DiscoBall(0f, 0f).gameObject.AddComponent<IfIpadMoveBy>().moveByMaximum = 540f;
+            Kit.DiscoBall(0f, 0f).gameObject.AddComponent<IfIpadMoveBy>().moveByMaximum = 640f;
 
             var stage = Kit.Obj("Stage").transform;
             stage.localScale = new Vector3(0.01f, 0.01f, 1f);

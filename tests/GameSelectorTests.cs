@@ -19,9 +19,13 @@ namespace Tests
         }
 
         /// <summary>Runs frames until the game's scene and AdditiveGameScene are asked for.</summary>
-        static void UntilGameLoads(Play play, float seconds = 10f)
+        static void UntilGameLoads(Play play, float seconds = 10f, System.Action eachFrame = null)
         {
-            for (int i = 0; i < seconds * 60 && !Engine.LoadRequests.Contains("AdditiveGameScene"); i++) play.Host.Frames(1);
+            for (int i = 0; i < seconds * 60 && !Engine.LoadRequests.Contains("AdditiveGameScene"); i++)
+            {
+                play.Host.Frames(1);
+                if (eachFrame != null) eachFrame();
+            }
         }
 
         static string NameShown()
@@ -39,11 +43,7 @@ namespace Tests
             play.Host.Tap("CenterArea");
             // The picked game's banner slides in from the reel's right end and stops at the centre.
             var slid = new System.Collections.Generic.List<float>();
-            for (int i = 0; i < 600 && !Engine.LoadRequests.Contains("AdditiveGameScene"); i++)
-            {
-                play.Host.Frames(1);
-                slid.AddRange(Object.FindObjectsOfType<GIGameBanner>().Select(b => b.transform.position.x));
-            }
+            UntilGameLoads(play, eachFrame: () => slid.AddRange(Object.FindObjectsOfType<GIGameBanner>().Select(b => b.transform.position.x)));
             Assert.Contains(slid, x => x > 0f && x < 4f);
             Assert.Equal(0f, slid.Last());
 

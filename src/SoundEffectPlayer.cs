@@ -164,11 +164,12 @@ public class SoundEffectPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Starting a new run replaces the stored routine without stopping the old one, so two runs at
-    /// once would both keep playing.
+    /// Starting a new run stops the stored one first, so only one run plays and StopRunningSound
+    /// can always stop it.
     /// </summary>
     public void PlayRunningSound(float duration, float interval)
     {
+        StopRunningSound();
         runningSoundRoutine = CRPlayRunningSound(duration, interval);
         StartCoroutine(runningSoundRoutine);
     }

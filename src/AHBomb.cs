@@ -82,9 +82,9 @@ public class AHBomb : MonoBehaviour {
 				float velo = head.player.GetVelo();
 				// Head speed scales the increment from x1 up to x2 at 70 units/s. Above 70 the
 				// ratio passes 1, but Lerp clamps it, so the factor stays at 2.
-				float multi1 = 1 + Mathf.Lerp(0, maxIncreaseSpeedMultiplier, velo / maxCapSpeed);
+				float hitSpeedMultiplier = 1 + Mathf.Lerp(0, maxIncreaseSpeedMultiplier, velo / maxCapSpeed);
 				// Example: round 3, first hit, head at 35 units/s: 2 * 1.5 = 3 added to the speed.
-				currentSpeed += speedGrowAdds[currentRound][Mathf.Min(hitCount, speedGrowAdds[currentRound].Length - 1)] * multi1;
+				currentSpeed += speedGrowAdds[currentRound][Mathf.Min(hitCount, speedGrowAdds[currentRound].Length - 1)] * hitSpeedMultiplier;
 
 				rotationSpeed = currentSpeed * rotationFactor;
 				hitCount++;
@@ -136,8 +136,8 @@ public class AHBomb : MonoBehaviour {
 			//do not need to consider case move up or move down, only consider horizontal is larger or vertical is larger
 			if (caseTurnX) {
 				// cos 30 ≈ 0.866, so the new unit direction is (±0.866, ±0.5).
-				float newSin = Mathf.Sign(r2d.velocity.x) * Mathf.Sqrt(1 - Mathf.Pow(MIN_BOMB_SLOPE_SIN2, 2));
-				r2d.velocity = r2d.velocity.magnitude * new Vector2(newSin, MIN_BOMB_SLOPE_SIN2 * Mathf.Sign(r2d.velocity.y));
+				float newCos = Mathf.Sign(r2d.velocity.x) * Mathf.Sqrt(1 - Mathf.Pow(MIN_BOMB_SLOPE_SIN2, 2));
+				r2d.velocity = r2d.velocity.magnitude * new Vector2(newCos, MIN_BOMB_SLOPE_SIN2 * Mathf.Sign(r2d.velocity.y));
 			}
 		}
 	}

@@ -45,8 +45,8 @@ public class AHLogic : SingletonMonobehaviour<AHLogic> {
 				a.Stop();
 			}
 		}
-		var anims2 = FindObjectsOfType<Animator>();
-		foreach (var a in anims2) {
+		var animators = FindObjectsOfType<Animator>();
+		foreach (var a in animators) {
 			a.speed = 0;
 		}
 	}

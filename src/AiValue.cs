@@ -22,14 +22,14 @@ public class AiValue
         this.proFluctuate = 0;
     }
 
-    public AiValue(float easy, float hard, float pro, float easyFluctuate, float normalFluctuate, float hardFluctuate)
+    public AiValue(float easy, float hard, float pro, float easyFluctuate, float hardFluctuate, float proFluctuate)
     {
         this.easy = easy;
         this.hard = hard;
         this.pro = pro;
         this.easyFluctuate = easyFluctuate;
-        this.hardFluctuate = normalFluctuate;
-        this.proFluctuate = hardFluctuate;
+        this.hardFluctuate = hardFluctuate;
+        this.proFluctuate = proFluctuate;
     }
 
     /// <summary>

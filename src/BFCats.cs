@@ -10,8 +10,8 @@ public class BFCats : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		foreach(Animation z in cats){
-			z.transform.localScale = Vector3.zero;
+		foreach(Animation cat in cats){
+			cat.transform.localScale = Vector3.zero;
 		}
 	}
 

@@ -8,7 +8,7 @@ public class BFFortress : MonoBehaviour
 	/// Fortresses rest at half-brightness grey; a blink lights them to white for 0.07 s and returns
 	/// to grey.
 	/// </summary>
-	readonly Color blinkColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+	readonly Color restColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 
 	Animation ani;
 
@@ -18,7 +18,7 @@ public class BFFortress : MonoBehaviour
 		ani = animation;
 		srs = GetComponentsInChildren<SpriteRenderer>();
 		foreach(SpriteRenderer s in srs){
-			s.color = blinkColor;
+			s.color = restColor;
 		}
 	}
 
@@ -44,7 +44,7 @@ public class BFFortress : MonoBehaviour
 		yield return new WaitForSeconds(0.07f);
 	
 		foreach(SpriteRenderer sr in srs){
-			sr.color = blinkColor;
+			sr.color = restColor;
 		}
 	}
 

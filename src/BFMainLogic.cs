@@ -37,7 +37,7 @@ public class BFMainLogic : MonoBehaviour {
 	private float sqrRadius;
 	private bool locked;
 	private IEnumerator updateEnumerator;
-	private float sqrMag1, sqrMag2;
+	private float sqrDistBelow, sqrDistAbove;
 	private bool goingToAbove, warningOn;
 
 	private bool isEarlyHitCalculated;
@@ -70,11 +70,11 @@ public class BFMainLogic : MonoBehaviour {
 				fortressAbove.Blink();
 			}
 
-			sqrMag1 = (bombTransform.position - hittingZoneBelow.position).sqrMagnitude;
-			sqrMag2 = (bombTransform.position - hittingZoneAbove.position).sqrMagnitude;
+			sqrDistBelow = (bombTransform.position - hittingZoneBelow.position).sqrMagnitude;
+			sqrDistAbove = (bombTransform.position - hittingZoneAbove.position).sqrMagnitude;
 			// Only the side the bomb is travelling towards gets the warning; a bomb still inside
 			// the zone it just left does not trigger it.
-			if(sqrMag1 < sqrRadius && !goingToAbove) {
+			if(sqrDistBelow < sqrRadius && !goingToAbove) {
 				ldb.Detect();
 				// warningOn makes the effects start once per approach instead of every frame; it
 				// clears as soon as the bomb is outside the zone it is heading for.
@@ -85,7 +85,7 @@ public class BFMainLogic : MonoBehaviour {
 					warningOn = true;
 				}
 			}
-			else if(sqrMag2 < sqrRadius && goingToAbove) {
+			else if(sqrDistAbove < sqrRadius && goingToAbove) {
 				bbj.Detect();
 				if(!warningOn) {
 					exclaimation.Play(bbj.transform.position, true);

@@ -11,8 +11,8 @@ public class BFSpotlight : MonoBehaviour {
 
 	public void Random() {
 		if(a == null) return;
-		foreach(AnimationState i in a) {
-			i.time = UnityEngine.Random.Range(0f, i.length);
+		foreach(AnimationState state in a) {
+			state.time = UnityEngine.Random.Range(0f, state.length);
 		}
 		a.Play();
 	}

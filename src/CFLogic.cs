@@ -32,15 +32,15 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	/// Per-round frog range, indexed by countGame; all three tables below need at least totalGame
 	/// entries. Round 0 yields 3 to 5 frogs.
 	/// </summary>
-	int[] minStepTurtle = new int[] {3,3,4,4,4,5,5,5};
-	int[] maxStepTurtle = new int[] {5,6,6,7,7,7,8,9};
+	int[] minFrogs = new int[] {3,3,4,4,4,5,5,5};
+	int[] maxFrogs = new int[] {5,6,6,7,7,7,8,9};
 	int totalGame = 8;
 	/// <summary>
 	/// Fly-in and fly-out wait per round, shrinking from 1.2s to 0.45s as rounds advance.
 	/// </summary>
 	float[] tweenTimes = new float[] {1.2f, 1f, 0.9f,0.8f,0.7f,0.6f, 0.5f, 0.45f};
 	
-	int currentTurtle;
+	int currentFrogs;
 	int countGame;
 
 	// Use this for initialization
@@ -52,7 +52,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	}
 	
 	public int GetCurrentFrogs() {
-		return currentTurtle;
+		return currentFrogs;
 	}
 	
 	void StopAllAnimations()
@@ -136,7 +136,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 		state = CFLogicState.OnCenter;
 		// Random.Range with ints excludes the upper bound, hence the +1; round 0 picks from 3 to 5
 		// inclusive.
-		currentTurtle = Random.Range(minStepTurtle[countGame], maxStepTurtle[countGame]+1);
+		currentFrogs = Random.Range(minFrogs[countGame], maxFrogs[countGame]+1);
     
         if(MatchManager.isAi)
         {
@@ -145,7 +145,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 		
 		SoundEffectPlayer.Instance.PlayFrogAppear(555f);
 		
-		CreateFrogs(currentTurtle);
+		CreateFrogs(currentFrogs);
 		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1.0f);
 		playerAbove.EnablePlayer();
 		playerBelow.EnablePlayer();
@@ -200,14 +200,14 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 		// playerAbove.
 		CFPlayer anotherPlayer = player == playerAbove ? playerBelow : playerAbove;
 		// A wrong count stuns the guesser for 0.75s and leaves the round open for the opponent.
-		if (player.amount == currentTurtle) {
+		if (player.amount == currentFrogs) {
 			state = CFLogicState.Confirm;
 			
 			playerAbove.ShowButtons(false);
 			playerBelow.ShowButtons(false);
 			SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
 			player.PlayNice();
-			player.PlayStarBust();
+			player.PlayStarBurst();
 			player.PlayCorrectSound();
 			
 			player.ShowWinText();

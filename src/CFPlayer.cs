@@ -51,7 +51,7 @@ public class CFPlayer : MonoBehaviour {
 		cross.gameObject.SetActive(false);
 	}
 
-	public void PlayStarBust()
+	public void PlayStarBurst()
 	{
 		starBurst.Play();
 	}

@@ -41,33 +41,33 @@ public class CTCookie : MonoBehaviour {
 	}
 
 	private void SplitInTwo() {
-		GameObject a, b;
+		GameObject rightPrefab, leftPrefab;
 		
 		if(Random.value > 0.5f) {
-			a = splitPiece1;
-			b = splitPiece2;
+			rightPrefab = splitPiece1;
+			leftPrefab = splitPiece2;
 		}
 		else {
-			a = splitPiece2;
-			b = splitPiece1;
+			rightPrefab = splitPiece2;
+			leftPrefab = splitPiece1;
 		}
 		
 
-		float abs = Random.value > 0.5f ? 1 : -1;
+		float spinSign = Random.value > 0.5f ? 1 : -1;
 
-		GameObject a1 = Instantiate(a, gameObject.transform.position, Quaternion.identity) as GameObject;
+		GameObject rightHalf = Instantiate(rightPrefab, gameObject.transform.position, Quaternion.identity) as GameObject;
 		// Special cookies launch their halves downward and flip gravity, sending them to the other
 		// side.
-		a1.rigidbody2D.AddForce( new Vector2 (splitXForce * 3f * Random.Range(0.5f, 1f), (special ? -1 : 1) *500));
-		a1.rigidbody2D.AddTorque( abs * splitSpin * Random.Range(0.7f, 1f));
+		rightHalf.rigidbody2D.AddForce( new Vector2 (splitXForce * 3f * Random.Range(0.5f, 1f), (special ? -1 : 1) *500));
+		rightHalf.rigidbody2D.AddTorque( spinSign * splitSpin * Random.Range(0.7f, 1f));
 		
-		GameObject a2 = Instantiate(b, gameObject.transform.position, Quaternion.identity) as GameObject;
-		a2.rigidbody2D.AddForce( new Vector2 (-splitXForce * 3f * Random.Range(0.5f, 1f), (special ? -1 : 1) * 500));
-		a2.rigidbody2D.AddTorque( - abs * splitSpin * Random.Range(0.7f, 1f));
+		GameObject leftHalf = Instantiate(leftPrefab, gameObject.transform.position, Quaternion.identity) as GameObject;
+		leftHalf.rigidbody2D.AddForce( new Vector2 (-splitXForce * 3f * Random.Range(0.5f, 1f), (special ? -1 : 1) * 500));
+		leftHalf.rigidbody2D.AddTorque( - spinSign * splitSpin * Random.Range(0.7f, 1f));
 
 		if(special) {
-			a1.rigidbody2D.gravityScale *= -1f;
-			a2.rigidbody2D.gravityScale *= -1f;
+			rightHalf.rigidbody2D.gravityScale *= -1f;
+			leftHalf.rigidbody2D.gravityScale *= -1f;
 		}
 	}
 

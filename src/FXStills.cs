@@ -27,9 +27,9 @@ public class FXStills : FXSpriteAnimation
         }
         // All sprites stay visible together for this whole wait.
         yield return new WaitForSeconds(this.appearanceTime);
-        foreach (SpriteRenderer current2 in this.sprites)
+        foreach (SpriteRenderer current in this.sprites)
         {
-            current2.enabled = false;
+            current.enabled = false;
         }
     }
 }

@@ -6,20 +6,20 @@ using UnityEngine;
 public class FXTester : MonoBehaviour
 {
     public FXAnimation effect;
-    private Vector3 remember;
+    private Vector3 rememberPosition;
 
     private void Start()
     {
         // Caches the start position so Z always replays at the same spot, even after the effect
         // moves.
-        this.remember = this.effect.transform.position;
+        this.rememberPosition = this.effect.transform.position;
     }
 
     private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Z))
         {
-            this.effect.Play(this.remember, false, false, false, null);
+            this.effect.Play(this.rememberPosition, false, false, false, null);
         }
         if (Input.GetKeyDown(KeyCode.X))
         {

@@ -783,7 +783,7 @@ public class GSLogic : MonoBehaviour
         //------Show Facebook Like
         var cSet = bannerSets[currentSet];
         var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrCommingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(cTrack);
         //------
 
         bounceUpAnim.Play();
@@ -944,7 +944,7 @@ public class GSLogic : MonoBehaviour
         //------Show Facebook Like
         var cSet = bannerSets[currentSet];
         var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrCommingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(cTrack);
         //------
 
         state = LogicState.Available;
@@ -1064,7 +1064,7 @@ public class GSLogic : MonoBehaviour
         //------Show Facebook Like
         var cSet = bannerSets[currentSet];
         var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrCommingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(cTrack);
         //------
 
         state = LogicState.Available;
@@ -1076,7 +1076,7 @@ public class GSLogic : MonoBehaviour
     /// Shows the fan-page badge on the centred banner until the player has visited the page.
     /// Unavailable banners get the coming-soon badge.
     /// </summary>
-    void ShowBannerLikeOrCommingSoon(TrackBanner cTrack)
+    void ShowBannerLikeOrComingSoon(TrackBanner cTrack)
     {
         if (!SettingsManager.Instance.HasLikeFacebook())
         {

@@ -359,7 +359,7 @@ public class MatchResultScreen : MonoBehaviour
             }
             
             float runtime = 0;
-            int state = 0;
+            int phase = 0;
 
             Transform t = icon.transform;
             Vector3 fromPos = t.position;
@@ -371,12 +371,12 @@ public class MatchResultScreen : MonoBehaviour
             // Phase 0 moves the icon to the centre anchor and plays a sound. Phase 1 moves it to
             // the banner while shrinking it from scale 2 to 1. Phase 2 lights the banner's star
             // and ends the loop.
-            while (state == 0)
+            while (phase == 0)
             {
                 t.position = Vector3.Lerp(fromPos, targetPos, runtime / duration1);
                 if (runtime >= duration1)
                 {
-                    state = 1;
+                    phase = 1;
                     runtime = 0;
                     fromPos = targetPos;
                     targetPos = banner.transform.position;
@@ -386,13 +386,13 @@ public class MatchResultScreen : MonoBehaviour
                 }
                 
 
-                while (state == 1)
+                while (phase == 1)
                 {
                     t.position = Vector3.Lerp(fromPos, targetPos, runtime / duration2);
                     t.localScale = Vector3.Lerp(fromScale, targetScale, runtime / duration2);
                     if (runtime >= duration2)
                     {
-                        state = 2;
+                        phase = 2;
                         banner.StarOut(diffScores[i]);
                     }
                     

@@ -757,26 +757,26 @@ public class PBBaseballLogic : SingletonMonobehaviour<PBBaseballLogic> {
     /// The losing character runs off, slides and grows until Die() stops it by name. i sends it
     /// away from the ball, j sends it away from the middle, and both flip its facing.
     /// </summary>
-    IEnumerator LoseEscapeRoutine(Transform transform) {
+    IEnumerator LoseEscapeRoutine(Transform character) {
         Vector3 theBall = isUpper ? upperBall.transform.position : lowerBall.transform.position;
-        int i = theBall.x > transform.position.x ? -1 : 1;
-        int j = transform.position.y < 0 ? 1 : -1;
+        int i = theBall.x > character.position.x ? -1 : 1;
+        int j = character.position.y < 0 ? 1 : -1;
 
         FXAnimation sweatSpray = isUpper ? sweatSprayAbove : sweatSprayBelow;
-        sweatSpray.transform.parent = transform;
-        sweatSpray.Play(transform.position, isUpper, true);
+        sweatSpray.transform.parent = character;
+        sweatSpray.Play(character.position, isUpper, true);
 
-        Vector3 s = transform.localScale;
+        Vector3 s = character.localScale;
 
         while ( true ) {
-            Vector3 v = transform.position;
+            Vector3 v = character.position;
             v.x += 0.07f * i;
             v.y -= 0.14f * j;
-            transform.position = v;
+            character.position = v;
             s += new Vector3(0.015f, 0.015f, 0.015f);
             Vector3 sFlip = s;
             sFlip.x *= -i * j;
-            transform.localScale = sFlip;
+            character.localScale = sFlip;
 
             yield return new WaitForSeconds(0.05f);
         }

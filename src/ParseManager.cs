@@ -17,8 +17,8 @@ public class ParseManager : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject dum = (GameObject)Resources.Load("+ParseManager");
-                instance = ((GameObject)Instantiate(dum)).GetComponent<ParseManager>();
+                GameObject prefab = (GameObject)Resources.Load("+ParseManager");
+                instance = ((GameObject)Instantiate(prefab)).GetComponent<ParseManager>();
             }
 
             return instance;

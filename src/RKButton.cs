@@ -8,12 +8,12 @@ public class RKButton : MonoBehaviour {
     static readonly Color dimColor = new Color(0.4f, 0.4f, 0.4f, 1f);
     
     private SendMessageWhenPressed sm;
-    private Color baseRemember;
+    private Color rememberBaseColor;
 
     public void Awake()
     {
         sm = GetComponent<SendMessageWhenPressed>();
-        baseRemember = basePart.color;
+        rememberBaseColor = basePart.color;
     }
 
     public void Disable()
@@ -30,7 +30,7 @@ public class RKButton : MonoBehaviour {
     public void Enable()
     {
         capPart.color = Color.white;
-        basePart.color = baseRemember;
+        basePart.color = rememberBaseColor;
 
         sm.EnableButton();
     }

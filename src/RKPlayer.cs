@@ -303,39 +303,39 @@ public class RKPlayer : MonoBehaviour
 			logicBackRef.EndGame(playerId);
 	}
 	
-	IEnumerator gpr;
+	IEnumerator moodRoutine;
 	
 	public void Yay()
 	{
 		// Only one mood routine runs at a time; starting a new one cancels the staggered one in
 		// progress.
-		if(gpr!=null) StopCoroutine(gpr);
-		gpr = GradualPlayRoutine(1);
-		StartCoroutine(gpr);
+		if(moodRoutine!=null) StopCoroutine(moodRoutine);
+		moodRoutine = GradualPlayRoutine(1);
+		StartCoroutine(moodRoutine);
 	}
 	
 	public void CheerShoot()
 	{
-		if(gpr!=null) StopCoroutine(gpr);
-		gpr = GradualPlayRoutine(2);
-		StartCoroutine(gpr);
+		if(moodRoutine!=null) StopCoroutine(moodRoutine);
+		moodRoutine = GradualPlayRoutine(2);
+		StartCoroutine(moodRoutine);
 	}
 	
 	public void Normal()
 	{
-		if(gpr!=null) StopCoroutine(gpr);
-		gpr = GradualPlayRoutine(3);
-		StartCoroutine(gpr);
+		if(moodRoutine!=null) StopCoroutine(moodRoutine);
+		moodRoutine = GradualPlayRoutine(3);
+		StartCoroutine(moodRoutine);
 	}
 	
 	public void Wrong()
 	{
-		if(gpr!=null) StopCoroutine(gpr);
-		gpr = GradualPlayRoutine(4);
-		StartCoroutine(gpr);
+		if(moodRoutine!=null) StopCoroutine(moodRoutine);
+		moodRoutine = GradualPlayRoutine(4);
+		StartCoroutine(moodRoutine);
 	}
 	
-	IEnumerator GradualPlayRoutine(int i)
+	IEnumerator GradualPlayRoutine(int mood)
 	{
 		// Waiting one frame lets the caller finish its state changes before any animation starts.
 		yield return null;
@@ -343,18 +343,18 @@ public class RKPlayer : MonoBehaviour
 		{
 			if(!rks.isDroppedDown) 
 			{ 				
-				if(i == 1)
+				if(mood == 1)
 				{
 					rks.Yay();
 					// Random gaps between characters make their reactions ripple instead of
 					// playing in sync.
 					yield return new WaitForSeconds(UnityEngine.Random.Range(0.05f, 0.12f));
 				}	
-				else if(i == 2)
+				else if(mood == 2)
 				{
 					rks.CheerShoot();
 				} 
-				else if(i == 3)
+				else if(mood == 3)
 				{
 					rks.Normal();
 					yield return new WaitForSeconds(UnityEngine.Random.Range(0.05f, 0.12f));

@@ -8,12 +8,12 @@ public class RandomNote : MonoBehaviour
 	void Start () 
 	{
         // There is a 35% chance of choosing from the rare pool. Both arrays must be non-empty.
-        RandomNoteData[] ndata = Random.value < 0.35f ? noteDataRare : noteData;
-		var dataselected = ndata[Random.Range(0, ndata.Length)];
+        RandomNoteData[] notePool = Random.value < 0.35f ? noteDataRare : noteData;
+		var selectedNote = notePool[Random.Range(0, notePool.Length)];
         // A player who has never played always sees the first regular note.
         if (SettingsManager.Instance.GetGameplayCount() == 0) 
 		{
-			dataselected = noteData[0];
+			selectedNote = noteData[0];
 		}
 
         string note = string.Empty;
@@ -21,13 +21,13 @@ public class RandomNote : MonoBehaviour
 		switch (SettingsManager.language)
 		{
 			case LanguageOption.English:
-                note = dataselected.noteEnglish;
+                note = selectedNote.noteEnglish;
 				break;
 			case LanguageOption.Thai:
-				note = dataselected.noteThai;
+				note = selectedNote.noteThai;
 				break;
 			case LanguageOption.Japanese:
-				note = dataselected.noteJapanese;
+				note = selectedNote.noteJapanese;
 				break;
 		}
 

@@ -537,13 +537,13 @@ public class ResultScreen : MonoBehaviour
 
     IEnumerator ColorBlinkRoutine(UILabel label)
     {
-        Color remember = label.color;
+        Color rememberColor = label.color;
 
         while (true)
         {
             label.color = Color.white;
             yield return new WaitForSeconds(0.05f);
-            label.color = remember;
+            label.color = rememberColor;
             yield return new WaitForSeconds(0.05f);
 
             // The blink stops once the label is hidden, which ResultRoutineMatchScore does. The

@@ -57,7 +57,7 @@ public class SBFAIManager : SingletonMonobehaviour<SBFAIManager>
 		float ratio = Mathf.InverseLerp(kRoundFrom, kRoundTo, round);
 		
 		float beginDelay = Mathf.Lerp(kBeginWeak, kBeginPerfect, ratio);
-		float movetoTargetDuration = Mathf.Lerp(kMoveToTargetWeak, kMoveToTargetPerfect, ratio);
+		float moveToTargetDuration = Mathf.Lerp(kMoveToTargetWeak, kMoveToTargetPerfect, ratio);
 		float swipeTime = Mathf.Lerp(kSwipeTimeWeak, kSwipeTimePerfect, ratio);
 		
 		float tSwipeTime = swipeTime;
@@ -101,7 +101,7 @@ public class SBFAIManager : SingletonMonobehaviour<SBFAIManager>
 						{
 							targetSlot = SBFSwipeZone.Instance.GetItemSlot();
 						}
-						hand.MoveTo(targetSlot.GetSpawnPosition(), movetoTargetDuration, ()=>
+						hand.MoveTo(targetSlot.GetSpawnPosition(), moveToTargetDuration, ()=>
 						{
 							finish = true;
 						});
@@ -113,7 +113,7 @@ public class SBFAIManager : SingletonMonobehaviour<SBFAIManager>
 				}
 				else if (state == 1)
 				{
-					if (movetoTargetDuration <= 0 && finish)
+					if (moveToTargetDuration <= 0 && finish)
 					{
 						state++;
 						
@@ -127,7 +127,7 @@ public class SBFAIManager : SingletonMonobehaviour<SBFAIManager>
 					}
 					else
 					{
-						movetoTargetDuration -= Time.deltaTime;
+						moveToTargetDuration -= Time.deltaTime;
 					}
 				}
 				else if (state == 2)
@@ -142,7 +142,7 @@ public class SBFAIManager : SingletonMonobehaviour<SBFAIManager>
 						{
 							finish = false;
 							beginDelay = Mathf.Lerp(kBeginWeak, kBeginPerfect, ratio);
-							movetoTargetDuration = Mathf.Lerp(kMoveToTargetWeak, kMoveToTargetPerfect, ratio);
+							moveToTargetDuration = Mathf.Lerp(kMoveToTargetWeak, kMoveToTargetPerfect, ratio);
 							swipeTime = Mathf.Lerp(kSwipeTimeWeak, kSwipeTimePerfect, ratio);
 							state = 0;
 							

@@ -629,8 +629,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 								                                    0.0f);
 			
 			
-			player.currectCustomerSprite.sortingOrder = 4;
-			foreach(Transform child in player.currectCustomerSprite.transform)
+			player.currentCustomerSprite.sortingOrder = 4;
+			foreach(Transform child in player.currentCustomerSprite.transform)
 			{
 				child.GetChild(0).renderer.sortingOrder = 5;
 			}
@@ -640,7 +640,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			// Cleared so the served customer stays parented as a display; the next round's
 			// CreateCustomer sets a fresh one.
 			player.currentCustomer = null;
-			player.currectCustomerSprite = null;
+			player.currentCustomerSprite = null;
 		
 			// After the match-winning point no new round starts; Flash drives the end of the match
 			// instead.
@@ -727,8 +727,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 								                                    posY[SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1-1],
 								                                    0.0f);
 			
-			player.currectCustomerSprite.sortingOrder = 4;
-			foreach(Transform child in player.currectCustomerSprite.transform)
+			player.currentCustomerSprite.sortingOrder = 4;
+			foreach(Transform child in player.currentCustomerSprite.transform)
 			{
 				child.GetChild(0).renderer.sortingOrder = 5;
 			}
@@ -737,7 +737,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			player.currentCustomer.transform.GetChild(0).animation.PlayQueued("CustomerBounce");
 			
 			player.currentCustomer = null;
-			player.currectCustomerSprite = null;
+			player.currentCustomerSprite = null;
 			if(!SingletonMonobehaviour<ScoreManager>.Instance.IsEitherPlayerEqualToOrOver(7))
 			{
 				StartCoroutine("ResetRoundCorrectBelow");
@@ -767,7 +767,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		customerClone.parent = player.transform;
 		player.currentCustomer = customerClone.gameObject;
 		// Assumes the customer's first child carries a SpriteRenderer; the cast fails otherwise.
-		player.currectCustomerSprite = (SpriteRenderer)player.currentCustomer.transform.GetChild(0).renderer;
+		player.currentCustomerSprite = (SpriteRenderer)player.currentCustomer.transform.GetChild(0).renderer;
 	}
 	
 	IEnumerator PlayAnimationWithDelay(Transform obj)

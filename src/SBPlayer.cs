@@ -25,7 +25,7 @@ public class SBPlayer : MonoBehaviour
 	public GameObject burgerRight;
 	
 	public GameObject currentCustomer;
-	public SpriteRenderer currectCustomerSprite;
+	public SpriteRenderer currentCustomerSprite;
 	
 	public SendMessageWhenPressed touchLeft;
 	public SendMessageWhenPressed touchCenter;

@@ -5,7 +5,7 @@ public class SRRecords : SingletonMonobehaviour<SRRecords> {
 
 	#region Editors
 	const string headerColor = "FFDD77";
-	const string set1Color = "FF8888";
+	const string setHeaderColor = "FF8888";
 	public UILabel setHeaderLabel;
 	public UILabel gameNamesLabel;
 	public UILabel playCountsLabel;
@@ -28,7 +28,7 @@ public class SRRecords : SingletonMonobehaviour<SRRecords> {
 		// switches back to white after its header.
 		string gameStr = "[" + headerColor + "]";
 		string countStr = "[" + headerColor + "]1P/2P[FFFFFF]\r\n\r\n";
-		setStr += "[" + set1Color + "]";
+		setStr += "[" + setHeaderColor + "]";
 		switch (SettingsManager.language) {
 		case LanguageOption.English:
 			setStr += "Set " + setNumber;

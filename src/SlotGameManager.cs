@@ -71,8 +71,8 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
         // the first tap speeds the reel up.
         if (isRandomMode && State == 0)
         {
-            Vector3 soundPos;
-            if (!skip && InputUtility.GetTouchStateAnywhere(out soundPos) == TouchState.Began)
+            Vector3 touchPosition;
+            if (!skip && InputUtility.GetTouchStateAnywhere(out touchPosition) == TouchState.Began)
             {
                 skip = true;
                 Time.timeScale = kTimescale;
@@ -228,14 +228,14 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
             }
             countTime += Time.deltaTime;
 
-            var temp = countBanner;
+            var previousCount = countBanner;
             // Number of banners that should exist by now; several may spawn in one frame after a
             // long frame or while the reel is sped up.
             countBanner = (int)(countTime / gapTime) + 1;
 
-            for (int current = temp; current < countBanner; current++)
+            for (int current = previousCount; current < countBanner; current++)
             {
-                GIGameBanner unuse = null;
+                GIGameBanner freeBanner = null;
                 int index = -1;
                 for (int i = 0; i < maxBanner; i++)
                 {
@@ -246,7 +246,7 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
                         {
                             banners[i] = Instantiate(bannerPrefab) as GIGameBanner;
                         }
-                        unuse = banners[i];
+                        freeBanner = banners[i];
                         index = i;
                         break;
                     }
@@ -255,28 +255,28 @@ public class SlotGameManager : SingletonMonobehaviour<SlotGameManager>
                 // spawn tries again with a later rank.
                 if (current >= spinUntilRank && targetBanner == null)
                 {
-                    if (unuse != null)
+                    if (freeBanner != null)
                     {
                         isMovings[index] = true;
                         rankBanners[index] = current;
-                        unuse.sprite.enabled = true;
-                        unuse.sprite.sprite = targetGame.gameIcon;
-                        unuse.transform.position = startPoint;
-                        unuse.sprite.sortingOrder = 9999;
-                        targetBanner = unuse;
+                        freeBanner.sprite.enabled = true;
+                        freeBanner.sprite.sprite = targetGame.gameIcon;
+                        freeBanner.transform.position = startPoint;
+                        freeBanner.sprite.sortingOrder = 9999;
+                        targetBanner = freeBanner;
                         if (Time.timeScale != kTimescale)
                         {
                             SoundEffectPlayer.Instance.PlaySoundByName(tackSoundMethod);
                         }
                     }
                 }
-                else if (unuse != null)
+                else if (freeBanner != null)
                 {
                     isMovings[index] = true;
                     rankBanners[index] = current;
-                    unuse.sprite.enabled = true;
-                    unuse.sprite.sprite = bags.Next().gameIcon;
-                    unuse.transform.position = startPoint;
+                    freeBanner.sprite.enabled = true;
+                    freeBanner.sprite.sprite = bags.Next().gameIcon;
+                    freeBanner.transform.position = startPoint;
                     if (Time.timeScale != kTimescale)
                     {
                         SoundEffectPlayer.Instance.PlaySoundByName(tackSoundMethod);

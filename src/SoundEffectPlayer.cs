@@ -109,8 +109,8 @@ public class SoundEffectPlayer : MonoBehaviour
                 if (instance == null)
                 {
                     // Load returns null if the prefab is absent, and Instantiate then fails.
-                    GameObject SoundEffectPlayerResource = Resources.Load("+SoundEffectPlayer") as GameObject;
-                    instance = (Instantiate(SoundEffectPlayerResource) as GameObject).GetComponent<SoundEffectPlayer>();
+                    GameObject prefab = Resources.Load("+SoundEffectPlayer") as GameObject;
+                    instance = (Instantiate(prefab) as GameObject).GetComponent<SoundEffectPlayer>();
                 }
 
                 // Fetched for found and spawned players alike, so the static player always belongs

@@ -26,8 +26,8 @@ public class TutorialSpine : MonoBehaviour {
   void Start() {
     this.skel = GetComponent<SkeletonAnimation>();
     this.a = animation;
-    foreach (AnimationState b in this.a) {
-      b.weight = 0.5f;
+    foreach (AnimationState state in this.a) {
+      state.weight = 0.5f;
     }
   }
 
@@ -39,10 +39,10 @@ public class TutorialSpine : MonoBehaviour {
   }
 
   private IEnumerator WaitJumpRoutine() {
-    AnimationState b = this.a[cJumpInName];
+    AnimationState state = this.a[cJumpInName];
 
     // Waits for the jump-in clip plus a small margin before switching to the bounce.
-    yield return new WaitForSeconds(b.length + 0.023f);
+    yield return new WaitForSeconds(state.length + 0.023f);
 
     this.skel.timeScale = 0f;
     this.skel.state.SetAnimation(0, briefRestName, false);

@@ -43,7 +43,7 @@ public class TwoPlayerButton : MonoBehaviour
 				stop.transform.localScale = Vector3.zero;
 				push.Play("PlayStylePress");
 				pulse.Play("CrystalPulse");
-				foreach(Animation a in others) a.Play("ButtonShrink");
+				foreach(Animation other in others) other.Play("ButtonShrink");
 				Debug.Log("Starting 2P");
 				// Input stays disabled for the one-second flash so no second touch can start
 				// another match meanwhile.

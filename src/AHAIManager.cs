@@ -71,9 +71,7 @@ public class AHAIManager : SingletonMonobehaviour<AHAIManager>
 
                             // (Bug 28992) Set notice time based on the speed of bomb
                             float perfectRatio = Mathf.InverseLerp(kSpeedPerfect, kSpeedWeak, bomb.GetCurrentSpeed());
-                            float noticeTime = Mathf.Lerp(kNoticeTimeFrom, kNoticeTimeTo, perfectRatio);
-
-                            tNoticeTime = noticeTime;
+                            tNoticeTime = Mathf.Lerp(kNoticeTimeFrom, kNoticeTimeTo, perfectRatio);
                         }
                         else if ( tNoticeTime <= 0f )
                         {
@@ -97,7 +95,7 @@ public class AHAIManager : SingletonMonobehaviour<AHAIManager>
                         float fromX = player.characterHead.transform.position.x;
                         // The target is clamped to x in ±2.3, so the head is never sent further
                         // out than that.
-                        float targetX = Mathf.Clamp(bomb.transform.position.x, -2.3f, 2.3f);
+                        float targetX = Mathf.Clamp(bomb.transform.position.x, AHButton.minX, AHButton.maxX);
                         float realX = Mathf.MoveTowards(fromX, targetX, moveSpeed * Time.deltaTime);
 
                         player.MoveHead(realX);

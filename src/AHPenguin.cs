@@ -60,8 +60,7 @@ public class AHPenguin : MonoBehaviour {
 		Vector3 direction = new Vector3(to.x, to.y, 0) - new Vector3(trans.position.x, trans.position.y, 0);
 		float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 		// Minus 90 degrees because the sprite faces up (+y) rather than +x.
-		Quaternion q = Quaternion.AngleAxis(angle - 90, Vector3.forward);
-		trans.rotation = q;
+		trans.rotation = Quaternion.AngleAxis(angle - 90, Vector3.forward);
 	}
 
 	public void WaitDelay(float ratio) {

@@ -40,8 +40,7 @@ public class AnimationPlayer : MonoBehaviour
     {
         // startPosistion is a fraction of clip length: a 2 s clip at 0.25 starts at 0.5 s.
         float startAt = !this.randomStartPosition ? this.startPosistion : UnityEngine.Random.Range(0f, 1f);
-        float time = this.animation[this.animationName].length * startAt;
-        this.animation[this.animationName].time = time;
+        this.animation[this.animationName].time = this.animation[this.animationName].length * startAt;
         this.animation.Play(this.animationName);
     }
 

@@ -122,7 +122,7 @@ public class BFBomb : MonoBehaviour
 	{
 		foreach(AnimationState s in ani){
 			// At score 4 after warm-up: 0.7 + 4 × 0.05 = 0.9.
-			s.speed = 0.7f + ((float)hitCounter)*0.05f - (warmedUp ? 0 : 0.2f);
+			s.speed = 0.7f + hitCounter*0.05f - (warmedUp ? 0 : 0.2f);
 
 			speedForRead = s.speed;
 		}

@@ -285,7 +285,7 @@ public class BFMainLogic : MonoBehaviour {
 		SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 ++;
 
 		// screen effect
-		GameObject wow = Instantiate(bombEffect, hittingZoneAbove.position, Quaternion.identity) as GameObject;
+		Instantiate(bombEffect, hittingZoneAbove.position, Quaternion.identity);
 		StartCoroutine(BombShakeRestart());
 
 		// bomb animation
@@ -312,7 +312,7 @@ public class BFMainLogic : MonoBehaviour {
 		SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ++;
 
 		// screen effect
-		GameObject wow = Instantiate(bombEffect, hittingZoneBelow.position, Quaternion.identity) as GameObject;
+		Instantiate(bombEffect, hittingZoneBelow.position, Quaternion.identity);
 		StartCoroutine(BombShakeRestart());
 
 		// bomb animation

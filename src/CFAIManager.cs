@@ -46,7 +46,7 @@ public class CFAIManager : SingletonMonobehaviour<CFAIManager>
 		
 		// Difficulty of ai
 		int difScore = ScoreManager.Instance.ScoreP1 - ScoreManager.Instance.ScoreP2;
-		float difRatio = Mathf.InverseLerp(kDifFrom, kDifTo, (float)difScore);
+		float difRatio = Mathf.InverseLerp(kDifFrom, kDifTo, difScore);
 		// thinking delay before each entry
 		float thinkDelay = Mathf.Lerp(kThinkWeak, kThinkPerfect, difRatio);
 		float tThinkDelay = thinkDelay;
@@ -75,7 +75,7 @@ public class CFAIManager : SingletonMonobehaviour<CFAIManager>
 					target = frogs;
 					
 					// More frogs make a miscount more likely: 6 frogs give a 0.15 chance.
-					float wrong = Mathf.Lerp(kWrongMin, kWrongMax, Mathf.InverseLerp(kFrogFrom, kFrogTo, (float)frogs));
+					float wrong = Mathf.Lerp(kWrongMin, kWrongMax, Mathf.InverseLerp(kFrogFrom, kFrogTo, frogs));
 					if(!alreadyWrong && UnityEngine.Random.Range(0.0f, 1.0f) < wrong)
 					{
 						Debug.Log("Wrong");

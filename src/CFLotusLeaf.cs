@@ -45,9 +45,7 @@ public class CFLotusLeaf : MonoBehaviour {
 		float anglePerFrog = 360 / amount;
 		
 		
-		SpriteRenderer leafSprite = leaf;
-		
-		float leafSize = (leafSprite.sprite.bounds.size.x * leaf.transform.localScale.x);
+		float leafSize = (leaf.sprite.bounds.size.x * leaf.transform.localScale.x);
 		
 		float minRadius = (leafSize*minRadiusPercent)/100.0f;
 		float maxRadius = (leafSize*maxRadiusPercent)/100.0f;

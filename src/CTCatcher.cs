@@ -36,7 +36,7 @@ public class CTCatcher : MonoBehaviour {
 		foreach(CTSmallCookie i in CTSmallCookie.AllSmallCookies) {
 			if(i.reversedSide != upper) continue;
 
-			Transform cki = ((Component)i).transform;
+			Transform cki = i.transform;
 			float cy = cki.position.y;
 			float cx = cki.position.x;
 

@@ -7,7 +7,7 @@ public class CTCatchingArea : MonoBehaviour {
 		// Every piece inside this area scores one point per frame it is seen; Dest must take it
 		// out of AllSmallCookies, or it scores again.
 		foreach(CTSmallCookie ckk in CTSmallCookie.AllSmallCookies) {
-			if(!collider.bounds.Contains(((Component)ckk).gameObject.transform.position)) continue;
+			if(!collider.bounds.Contains(ckk.gameObject.transform.position)) continue;
 
 			if(upper) {
 				// The upper area scores for player two, the lower area for player one.

@@ -781,9 +781,7 @@ public class GSLogic : MonoBehaviour
         }
 
         //------Show Facebook Like
-        var cSet = bannerSets[currentSet];
-        var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrComingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(bannerSets[currentSet].GetCurrentTrack());
         //------
 
         bounceUpAnim.Play();
@@ -942,9 +940,7 @@ public class GSLogic : MonoBehaviour
         }
 
         //------Show Facebook Like
-        var cSet = bannerSets[currentSet];
-        var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrComingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(bannerSets[currentSet].GetCurrentTrack());
         //------
 
         state = LogicState.Available;
@@ -985,11 +981,8 @@ public class GSLogic : MonoBehaviour
 
                 if (first)
                 {
-                    Vector3 pos = track.banner.transform.position;
-                    float scale = track.banner.transform.localScale.x;
-
-                    firstPos[a] = pos;
-                    firstScale[a] = scale;
+                    firstPos[a] = track.banner.transform.position;
+                    firstScale[a] = track.banner.transform.localScale.x;
                     firstDepth[a] = track.banner.sprite.sortingOrder;
                     firstAlpha[a] = track.banner.sprite.color.a;
                     firstTintWhite[a] = track.banner.sprite.color.r;
@@ -1062,9 +1055,7 @@ public class GSLogic : MonoBehaviour
         }
 
         //------Show Facebook Like
-        var cSet = bannerSets[currentSet];
-        var cTrack = cSet.GetCurrentTrack();
-        ShowBannerLikeOrComingSoon(cTrack);
+        ShowBannerLikeOrComingSoon(bannerSets[currentSet].GetCurrentTrack());
         //------
 
         state = LogicState.Available;

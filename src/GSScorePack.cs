@@ -26,7 +26,7 @@ public class GSScorePack : MonoBehaviour
 		{
 			if ( i < score )
 			{
-				scores [ i ].color = new Color( 1.0f, 1.0f, 1.0f, 1.0f );
+				scores [ i ].color = Color.white;
 			}
 			else
 			{

@@ -87,14 +87,13 @@ public class GameInfoList : ScriptableObject
             return null;
         }
         // Returns a copy, so callers can change it without touching the catalogue entry.
-        GameInfo newInfo = new GameInfo(baseGameInfo);
-        return newInfo;
+        return new GameInfo(baseGameInfo);
     }
 
-    public GameInfo GetInfo(int sets, int games)
+    public GameInfo GetInfo(int setNumber, int gameIndex)
     {
         List<GameInfo> list = new List<GameInfo>();
-        switch (sets)
+        switch (setNumber)
         {
             case 1:
                 list = this.gameInfos1;
@@ -106,14 +105,14 @@ public class GameInfoList : ScriptableObject
         }
         // Any set other than 1 or 2 leaves the list empty, so a non-negative index logs an error
         // and returns null.
-        if (games < list.Count)
+        if (gameIndex < list.Count)
         {
-            list[games].gameSet = sets;
+            list[gameIndex].gameSet = setNumber;
             // gameNumber is 1-based: index 0 becomes game 1.
-            list[games].gameNumber = games + 1;
-            return list[games];
+            list[gameIndex].gameNumber = gameIndex + 1;
+            return list[gameIndex];
         }
-        Debug.LogError("Games no. " + games + " in set " + sets + " does not exist!");
+        Debug.LogError("Games no. " + gameIndex + " in set " + setNumber + " does not exist!");
         return null;
     }
 

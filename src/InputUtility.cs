@@ -46,33 +46,33 @@ public static class InputUtility
     }
 
     /// <summary>
-    /// Returns the fingerId of the first touch that began inside the sprite; hash is 0 when none
+    /// Returns the fingerId of the first touch that began inside the sprite; it is 0 when none
     /// matches or input is disabled.
     /// </summary>
-    public static bool IsTouchedBeganInSprite(SpriteRenderer sr, out int hash, Camera camera = null)
+    public static bool IsTouchedBeganInSprite(SpriteRenderer sr, out int fingerId, Camera camera = null)
     {
         if (disabledInput)
         {
-            hash = 0;
+            fingerId = 0;
             return false;
         }
 
         foreach (Touch touch in Input.touches)
         {
-            var vec = ConvertScreenToWorldPoint((Vector3)touch.position, camera);
+            var vec = ConvertScreenToWorldPoint(touch.position, camera);
             // z is flattened so 2D bounds match whatever depth the conversion gives.
             vec.z = 0f;
             if (touch.phase == TouchPhase.Began)
             { 
                 if (sr.bounds.Contains(vec))
                 {
-                    hash = touch.fingerId;
+                    fingerId = touch.fingerId;
                     return true;
                 }
             }
         }
 
-        hash = 0;
+        fingerId = 0;
         return false;
     }
 
@@ -161,8 +161,7 @@ public static class InputUtility
         Vector3 pivot = new Vector3((part - 1) * partWidth + partWidth / 2f, upperPart ? Screen.height * 3 / 4 : Screen.height / 4, 0f);
         Vector3 size = new Vector3(partWidth, Screen.height / 2, 1f);
         
-        Bounds tempBounds = new Bounds(pivot, size);
-        return IsTouched(tempCondition, tempBounds);
+        return IsTouched(tempCondition, new Bounds(pivot, size));
     }
 
     /// <summary>
@@ -205,15 +204,15 @@ public static class InputUtility
             if (touch.phase == TouchPhase.Began)
             {
                 // touchState is left at its default value here for Began touches.
-                list.Add(new TouchInfo { touchPos = (Vector3)touch.position });
+                list.Add(new TouchInfo { touchPos = touch.position });
             }
             else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)
             {
-                list.Add(new TouchInfo { touchState = TouchState.Hold, touchPos = (Vector3)touch.position });
+                list.Add(new TouchInfo { touchState = TouchState.Hold, touchPos = touch.position });
             }
             else
             {
-                list.Add(new TouchInfo { touchState = TouchState.Release, touchPos = (Vector3)touch.position });
+                list.Add(new TouchInfo { touchState = TouchState.Release, touchPos = touch.position });
             }
         }
         

@@ -17,8 +17,7 @@ public class MusicPlayer : SingletonMonobehaviour<MusicPlayer>
     }
 
     /// <summary>
-    /// Resource folder prefix; the per-screen methods below repeat it as a literal, so a rename
-    /// must touch both.
+    /// Resource folder prefix of every track.
     /// </summary>
     const string path = "MusicPlayingScripts/";
 
@@ -83,52 +82,52 @@ public class MusicPlayer : SingletonMonobehaviour<MusicPlayer>
 
     public void PlayGameSelector()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/GameSelector");
+        bgmPlayer.PlayMain(path+"GameSelector");
     }
 
     public void PlayIntermediateScreen()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/IntermediateScreen");
+        bgmPlayer.PlayMain(path+"IntermediateScreen");
     }
 
     public void PlayMatchResult()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/MatchResult");
+        bgmPlayer.PlayMain(path+"MatchResult");
     }
 
     public void PlayTitleScreen()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/TitleScreen");
+        bgmPlayer.PlayMain(path+"TitleScreen");
     }
 
     public void PlayGameIntro()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/GameIntro");
+        bgmPlayer.PlayMain(path+"GameIntro");
     }
 
     public void PlayTutorial()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/Tutorial");
+        bgmPlayer.PlayMain(path+"Tutorial");
     }
 
     public void PlayGameResult1()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/GameResult1");
+        bgmPlayer.PlayMain(path+"GameResult1");
     }
 
     public void PlayGameResult2()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/GameResult2");
+        bgmPlayer.PlayMain(path+"GameResult2");
     }
 
     public void PlaySecretRoom()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/SecretRoom");
+        bgmPlayer.PlayMain(path+"SecretRoom");
     }
 
     public void PlayRematch()
     {
-        bgmPlayer.PlayMain("MusicPlayingScripts/Rematch");
+        bgmPlayer.PlayMain(path+"Rematch");
     }
 
     /// <summary>

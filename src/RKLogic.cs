@@ -83,8 +83,8 @@ public class RKLogic : MonoBehaviour
 
     private void MakeAmbiguityPattern()
     {
-        ambiguityPattern = new bool[rocketPatternLength];
-        for (int i = 0; i < rocketPatternLength ; i++)
+        ambiguityPattern = new bool[ambiguityPatternLength];
+        for (int i = 0; i < ambiguityPatternLength ; i++)
         {
             // About 12% of entries are marked ambiguous.
             ambiguityPattern[i] = Random.value < ambiguityPercentage ? true : false;

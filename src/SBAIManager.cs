@@ -40,7 +40,7 @@ public class SBAIManager : SingletonMonobehaviour<SBAIManager>
 		int difScore = ScoreManager.Instance.ScoreP1 - ScoreManager.Instance.ScoreP2;
 		// Score difference mapped to 0..1: -6 or lower gives 0 (slowest AI), +6 or higher gives 1;
 		// a difference of 0 gives 0.5.
-		float difRatio = Mathf.InverseLerp(kDifFrom, kDifTo, (float)difScore);
+		float difRatio = Mathf.InverseLerp(kDifFrom, kDifTo, difScore);
 		// auto delay when begin
 		float beginDelay = Mathf.Lerp(kBeginWeak, kBeginPerfect, difRatio);
 		float tBeginDelay = beginDelay;
@@ -49,7 +49,7 @@ public class SBAIManager : SingletonMonobehaviour<SBAIManager>
 		float intervalClick = Mathf.Lerp(kIntervalClickWeak, kIntervalClickPerfect, difRatio);
 		
 		// chance of weak mistake
-		float amountRatio = Mathf.InverseLerp(kBurgerFrom, kBurgerTo, (float)(reqAmount[0]+reqAmount[1]+reqAmount[2]));
+		float amountRatio = Mathf.InverseLerp(kBurgerFrom, kBurgerTo, reqAmount[0]+reqAmount[1]+reqAmount[2]);
 		// More burgers required means a higher chance of a mistake: a total of 8 gives 0.5 ratio
 		// and a 0.2 chance.
 		float wrong = Mathf.Lerp(kWrongMin, kWrongMax, amountRatio);
@@ -87,8 +87,8 @@ public class SBAIManager : SingletonMonobehaviour<SBAIManager>
 						isWrong = true;
 						// Range upper bound is exclusive, so only the left or centre count gets
 						// the extra press.
-						int delta = UnityEngine.Random.Range(0, 2); // one by one
-						target[delta] = reqAmount[delta]+1;
+						int wrongIndex = UnityEngine.Random.Range(0, 2); // one by one
+						target[wrongIndex] = reqAmount[wrongIndex]+1;
 					}
 					Debug.Log(target[0] +" "+ target[1]+" "+ target[2]);
 				}

@@ -26,7 +26,7 @@ public class SBFCover : MonoBehaviour
 	public void ResetScale ()
 	{
 		// Restores the unit scale that the open-cover clips change.
-		coverTop.transform.localScale = new Vector3(1,1,1);
-		coverBelow.transform.localScale = new Vector3(1,1,1);
+		coverTop.transform.localScale = Vector3.one;
+		coverBelow.transform.localScale = Vector3.one;
 	}
 }

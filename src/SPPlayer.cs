@@ -79,8 +79,7 @@ public class SPPlayer : MonoBehaviour
 
     public void RotateLose()
     {
-        Transform tr = character.transform;
-        tr.Rotate(Vector3.forward, 90);
+        character.transform.Rotate(Vector3.forward, 90);
     }
 
     public void Ended()

@@ -70,7 +70,7 @@ public class SPPulley : MonoBehaviour
 
     private float totalAccumulateDegree;
 
-    private int touchHash;
+    private int heldFingerId;
 
 #endregion
 
@@ -136,8 +136,7 @@ public class SPPulley : MonoBehaviour
     //	Anticlockwise CCW
     private void RotateBasePulley(float degree, Direction direction)
     {
-        Transform tr = transform;
-        tr.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
+        transform.rotation *= Quaternion.Euler(0, 0, direction == Direction.AntiClockwise ? degree : -degree);
     }
 
     private void AccumulateDegreeAndSpinIfPassStep(float degree, bool justRotate = false)
@@ -311,7 +310,7 @@ public class SPPulley : MonoBehaviour
             if (InputUtility.IsTouchedBeganInSprite(pulleySprite, out fingerID, SingletonMonobehaviour<CameraControl>.Instance.camera))
             {
                 Touch? t = InputUtility.GetTouchFromFingerID(fingerID);
-                touchHash = fingerID;
+                heldFingerId = fingerID;
                 state = PulleyState.Hold;
                 Vector3 pos =
                     InputUtility.ConvertScreenToWorldPoint(new Vector3(t.Value.position.x, t.Value.position.y, 0f), SingletonMonobehaviour<CameraControl>.Instance.camera);
@@ -322,7 +321,7 @@ public class SPPulley : MonoBehaviour
         {
             Glow(true);
 
-            Touch? t = InputUtility.GetTouchFromFingerID(touchHash);
+            Touch? t = InputUtility.GetTouchFromFingerID(heldFingerId);
             
             if (t != null)
             {

@@ -9,7 +9,6 @@ public class SRTitleLabel : SingletonMonobehaviour<SRTitleLabel> {
 	{
 		animation.Stop ();
 
-		UILabel label = GetComponent<UILabel> ();
-		label.enabled = false;
+		GetComponent<UILabel> ().enabled = false;
 	}
 }

@@ -36,8 +36,8 @@ public class SettingsManager : MonoBehaviour
         {
             if (instance== null)
             {
-                GameObject dum = new GameObject("SettingsManager");
-                instance = dum.AddComponent<SettingsManager>();
+                GameObject go = new GameObject("SettingsManager");
+                instance = go.AddComponent<SettingsManager>();
             }
 
             return instance;
@@ -95,7 +95,7 @@ public class SettingsManager : MonoBehaviour
     }
 
     bool liking;
-    bool leftApp_temp = false;
+    bool leftApp = false;
 
     /// <summary>
     /// Tries the Facebook app first, then the browser. The liking flag scopes the pause check to
@@ -104,21 +104,21 @@ public class SettingsManager : MonoBehaviour
     public void OpenFacebookPage(string openGraphId, System.Action callback)
     {
         liking = true;
-        leftApp_temp = false;
+        leftApp = false;
         StartCoroutine(OpenFacebookPagePrivate(openGraphId, callback));
     }
 
     IEnumerator OpenFacebookPagePrivate(string openGraphId, System.Action callback)
     {
         Application.OpenURL(CreateFacebookURLScheme(openGraphId)); // try opening link to facebook via app
-        // If the app opened within a second, the pause handler has set leftApp_temp and the
+        // If the app opened within a second, the pause handler has set leftApp and the
         // browser fallback is skipped.
         yield return new WaitForSeconds(1f);
-        if (leftApp_temp == false)
+        if (leftApp == false)
         {
             Application.OpenURL(CreateFacebookURL(openGraphId));
         }
-        leftApp_temp = false;
+        leftApp = false;
         liking = false;
 
         if (callback != null)
@@ -136,7 +136,7 @@ public class SettingsManager : MonoBehaviour
     {
         if (pause == true && liking)
         {
-            leftApp_temp = true;
+            leftApp = true;
         }
     }
 
@@ -211,8 +211,7 @@ public class SettingsManager : MonoBehaviour
 
     public int GetGameplayCount()
     {
-        int amount = PlayerPrefs.GetInt("GameplayCount", 0);
-        return amount;
+        return PlayerPrefs.GetInt("GameplayCount", 0);
     }
 
     /// <summary>

@@ -206,24 +206,24 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
         Tools.FastForwardAnimation(this.spinStripe, string.Empty);
         foreach (Animation a in this.hows) {
           a.Stop();
-          Tools.FastForwardAnimation(a, "SlideToRight");
+          Tools.FastForwardAnimation(a, slideName);
         }
-        foreach (Animation a2 in this.tos) {
-          a2.Stop();
-          Tools.FastForwardAnimation(a2, "SlideToRight");
+        foreach (Animation a in this.tos) {
+          a.Stop();
+          Tools.FastForwardAnimation(a, slideName);
         }
 
-        foreach (Animation a3 in this.plays) {
-          a3.Stop();
-          Tools.FastForwardAnimation(a3, "SlideToRight");
+        foreach (Animation a in this.plays) {
+          a.Stop();
+          Tools.FastForwardAnimation(a, slideName);
         }
         this.bbj.FastForwardRunAway();
         this.ldb.FastForwardRunAway();
-        foreach (Animation a4 in this.bigs) {
-          Tools.FastForwardAnimation(a4, string.Empty);
+        foreach (Animation a in this.bigs) {
+          Tools.FastForwardAnimation(a, string.Empty);
         }
-        foreach (Animation a5 in this.rims) {
-          Tools.FastForwardAnimation(a5, string.Empty);
+        foreach (Animation a in this.rims) {
+          Tools.FastForwardAnimation(a, string.Empty);
         }
         foreach (HorizontalScroller h in stripScrollers) {
           h.gameObject.SetActive(true);
@@ -259,9 +259,9 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
     // Skipping is enabled only from here, so a touch in the first 1.2 s cannot skip the intro.
     base.StartCoroutine(this.CheckSkipRoutine());
     this.spinStripe.Play();
-    foreach (Animation a2 in this.tos) {
-      a2.GetComponent<SpriteRenderer>().enabled = true;
-      a2.Play();
+    foreach (Animation a in this.tos) {
+      a.GetComponent<SpriteRenderer>().enabled = true;
+      a.Play();
       if (MatchManager.isAi) {
         break;
       }
@@ -281,38 +281,38 @@ public class TutorialModule : SingletonMonobehaviour<TutorialModule> {
     first.JumpIn();
     yield return new WaitForSeconds(0.07f);
     second.JumpIn();
-    foreach (Animation a3 in this.plays) {
-      a3.GetComponent<SpriteRenderer>().enabled = true;
-      a3.Play();
+    foreach (Animation a in this.plays) {
+      a.GetComponent<SpriteRenderer>().enabled = true;
+      a.Play();
       if (MatchManager.isAi) {
         break;
       }
     }
     yield return new WaitForSeconds(0.85f);
     yield return new WaitForSeconds(0.15f);
-    foreach (Animation a4 in this.hows) {
-      a4.Play("SlideToRight");
+    foreach (Animation a in this.hows) {
+      a.Play(slideName);
     }
     yield return new WaitForSeconds(0.08f);
-    foreach (Animation a5 in this.tos) {
-      a5.Play("SlideToRight");
+    foreach (Animation a in this.tos) {
+      a.Play(slideName);
     }
     yield return new WaitForSeconds(0.08f);
-    foreach (Animation a6 in this.plays) {
-      a6.Play("SlideToRight");
+    foreach (Animation a in this.plays) {
+      a.Play(slideName);
     }
     this.ldb.RunAway();
     this.bbj.RunAway();
     yield return new WaitForSeconds(0.35f);
-    foreach (Animation a7 in this.bigs) {
-      a7.gameObject.SetActive(true);
-      a7.Play();
+    foreach (Animation a in this.bigs) {
+      a.gameObject.SetActive(true);
+      a.Play();
       SoundEffectPlayer.Instance.PlayTutorial3();
     }
     yield return new WaitForSeconds(0.24f);
-    foreach (Animation a8 in this.rims) {
-      a8.gameObject.SetActive(true);
-      a8.Play();
+    foreach (Animation a in this.rims) {
+      a.gameObject.SetActive(true);
+      a.Play();
       SoundEffectPlayer.Instance.PlayTutorial4();
       // The rims come in one by one, 0.07 s apart.
       yield return new WaitForSeconds(0.07f);

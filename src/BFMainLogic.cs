@@ -282,7 +282,7 @@ public class BFMainLogic : MonoBehaviour {
 			fortressAbove.Normal();
 		}
 		// Score is raised before BombShakeRestart reads it to check for game end.
-		SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 ++;
+		ScoreManager.Instance.ScoreP1 ++;
 
 		// screen effect
 		Instantiate(bombEffect, hittingZoneAbove.position, Quaternion.identity);
@@ -309,7 +309,7 @@ public class BFMainLogic : MonoBehaviour {
 			ldb.FallNormal();
 			fortressBelow.Normal();
 		}
-		SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ++;
+		ScoreManager.Instance.ScoreP2 ++;
 
 		// screen effect
 		Instantiate(bombEffect, hittingZoneBelow.position, Quaternion.identity);
@@ -337,18 +337,18 @@ public class BFMainLogic : MonoBehaviour {
 		yield return new WaitForSeconds(1.45f);
 
 		// The match ends when the two scores add up to 7 or more.
-		if (SingletonMonobehaviour<ScoreManager>.Instance.IsSumEqualToOrOver(7))
+		if (ScoreManager.Instance.IsSumEqualToOrOver(7))
 		{
 			CameraControl.Instance.GameSet();
 
 			yield return new WaitForSeconds(3);
 
 			SceneTransitionManager.GoToResultScreen(
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1, 
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2, 
+				ScoreManager.Instance.ScoreP1, 
+				ScoreManager.Instance.ScoreP2, 
 				"Bombed",
 				"Times", 
-				SingletonMonobehaviour<ScoreManager>.Instance.Judgment()
+				ScoreManager.Instance.Judgment()
 			);
 		} else {
 			
@@ -370,8 +370,8 @@ public class BFMainLogic : MonoBehaviour {
 
 		// The side that is behind receives first (goingToAbove true means the lower side serves to
 		// the upper); on a tie the direction is a coin flip.
-		goingToAbove = SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 > SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ? false
-						: SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 < SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ? true
+		goingToAbove = ScoreManager.Instance.ScoreP1 > ScoreManager.Instance.ScoreP2 ? false
+						: ScoreManager.Instance.ScoreP1 < ScoreManager.Instance.ScoreP2 ? true
 						: Random.value < 0.5f;
 
 		// The AI serves only when it is on the upper side and the bomb starts there.

@@ -38,10 +38,10 @@ public class CFEatZone : MonoBehaviour {
 
 					// The player below scores as P1 and the player above as P2; any other player
 					// gets no score-manager point.
-					if (player == SingletonMonobehaviour<CFLogic>.Instance.playerBelow) {
-						SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
-					} else if (player == SingletonMonobehaviour<CFLogic>.Instance.playerAbove) {
-						SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
+					if (player == CFLogic.Instance.playerBelow) {
+						ScoreManager.Instance.ScoreP1++;
+					} else if (player == CFLogic.Instance.playerAbove) {
+						ScoreManager.Instance.ScoreP2++;
 					}
 					player.scorePack.EnqueueFrogScore();
 				}

@@ -64,7 +64,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 		{
 			// Animations listed in the camera's gameSet keep running so the end-of-game effect
 			// still plays while everything else freezes.
-			if(System.Array.IndexOf(SingletonMonobehaviour<CameraControl>.Instance.gameSet, anim) == -1)
+			if(System.Array.IndexOf(CameraControl.Instance.gameSet, anim) == -1)
 			{
 				anim.Stop();
 			}
@@ -82,19 +82,19 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	
 	IEnumerator Finish() {
 		yield return new WaitForSeconds(1.0f);
-		SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+		CameraControl.Instance.GameSet();
 		
-		SingletonMonobehaviour<CFBubbleManager>.Instance.StopAllBubbles();
+		CFBubbleManager.Instance.StopAllBubbles();
 		StopAllAnimations();
 		
 		yield return new WaitForSeconds(2.0f);
 		
 		SceneTransitionManager.GoToResultScreen(
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1,
-			SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2,
+			ScoreManager.Instance.ScoreP1,
+			ScoreManager.Instance.ScoreP2,
 			"Bombed",
 			"Times",
-			SingletonMonobehaviour<ScoreManager>.Instance.Judgment()
+			ScoreManager.Instance.Judgment()
 		);
 	}
 
@@ -106,8 +106,8 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 		// Effects and button resets run only after a finished round; countGame is at least 1
 		// whenever MovingFrogsToPlayer started this.
 		if (countGame > 0) {
-			SingletonMonobehaviour<CameraControl>.Instance.WhiteSwipe(1.0f);
-			SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+			CameraControl.Instance.WhiteSwipe(1.0f);
+			CameraControl.Instance.LetterboxOff();
 			
 			playerAbove.ShowButtons(true);
 			playerBelow.ShowButtons(true);
@@ -140,13 +140,13 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
     
         if(MatchManager.isAi)
         {
-            SingletonMonobehaviour<CFAIManager>.Instance.ResetAI();
+            CFAIManager.Instance.ResetAI();
         }
 		
 		SoundEffectPlayer.Instance.PlayFrogAppear(555f);
 		
 		CreateFrogs(currentFrogs);
-		SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1.0f);
+		CameraControl.Instance.FlashOnce(1.0f);
 		playerAbove.EnablePlayer();
 		playerBelow.EnablePlayer();
         
@@ -205,7 +205,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 			
 			playerAbove.ShowButtons(false);
 			playerBelow.ShowButtons(false);
-			SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+			CameraControl.Instance.LetterboxOn();
 			player.PlayNice();
 			player.PlayStarBurst();
 			player.PlayCorrectSound();
@@ -261,7 +261,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	public void SetTutorialState()
 	{
 		state = CFLogicState.Tutorial;
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOn();
+		CameraControl.Instance.LetterboxOn();
 		
 		playerAbove.DisablePlayer();
 		playerBelow.DisablePlayer();
@@ -310,7 +310,7 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	{
 		yield return new WaitForSeconds(delay);
 		
-		SingletonMonobehaviour<CameraControl>.Instance.LetterboxOff();
+		CameraControl.Instance.LetterboxOff();
 		
 		player.ShowButtons(true);
 		
@@ -337,13 +337,13 @@ public class CFLogic : SingletonMonobehaviour<CFLogic> {
 	
 	public void SetPlayState()
 	{
-		SingletonMonobehaviour<GameUICamera>.Instance.BecomeUntaggedCamera();
-		SingletonMonobehaviour<CameraControl>.Instance.BecomeMainCamera();
+		GameUICamera.Instance.BecomeUntaggedCamera();
+		CameraControl.Instance.BecomeMainCamera();
 		
         if(MatchManager.isAi)
         {
             playerAbove.isAI = true;
-            SingletonMonobehaviour<CFAIManager>.Instance.StartAI();
+            CFAIManager.Instance.StartAI();
         }
         
 		StartCoroutine(WaitBeforeShow());

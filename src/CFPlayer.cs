@@ -112,7 +112,7 @@ public class CFPlayer : MonoBehaviour {
 	public bool IsPlayable() {
 		if (state != CFPlayerState.WaitNextTurn && 
 		    stunTime <= 0.0f && 
-		    SingletonMonobehaviour<CFLogic>.Instance.IsInPlay()) {
+		    CFLogic.Instance.IsInPlay()) {
 			return true;
 		}
 		
@@ -227,7 +227,7 @@ public class CFPlayer : MonoBehaviour {
 	public void Confirm() {
 		if (IsPlayable()) {
 			// ConfirmValue may disable this player or stun it before the hint reset below runs.
-			SingletonMonobehaviour<CFLogic>.Instance.ConfirmValue(this);
+			CFLogic.Instance.ConfirmValue(this);
 			stillTime = 0;
 			appear = false;
 			

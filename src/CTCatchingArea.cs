@@ -11,12 +11,12 @@ public class CTCatchingArea : MonoBehaviour {
 
 			if(upper) {
 				// The upper area scores for player two, the lower area for player one.
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2 ++;
-				SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(true);
+				ScoreManager.Instance.ScoreP2 ++;
+				CTCandleCollection.Instance.Spawn(true);
 			}
 			else {
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1 ++;
-				SingletonMonobehaviour<CTCandleCollection>.Instance.Spawn(false);
+				ScoreManager.Instance.ScoreP1 ++;
+				CTCandleCollection.Instance.Spawn(false);
 			}
 			SoundEffectPlayer.Instance.PlayCollect();
 

@@ -69,7 +69,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 
     public void GameSet () {
         // Pausing is blocked from here on; nothing in this class turns it back on.
-        SingletonMonobehaviour<PauseScreen>.Instance.CanPause = false;
+        PauseScreen.Instance.CanPause = false;
 
         this.Darken ();
 
@@ -83,7 +83,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
             }
         }
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.WhistleStop ();
+        MusicPlayer.Instance.WhistleStop ();
 
         StartCoroutine (GameSetBlinkRoutine ());
     }

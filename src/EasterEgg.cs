@@ -70,7 +70,7 @@ public class EasterEgg : MonoBehaviour
             {
                 Debug.Log("Correct");
                 SoundEffectPlayer.Instance.PlayGameStart();
-                SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1);
+                CameraControl.Instance.FlashOnce(1);
                 SettingsManager.Instance.UnlockArtwork(1);
             }
         }

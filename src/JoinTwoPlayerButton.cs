@@ -46,7 +46,7 @@ public class JoinTwoPlayerButton : MonoBehaviour
                 SoundEffectPlayer.Instance.PlayBig();
                 SoundEffectPlayer.Instance.PlayPhang();
                 SoundEffectPlayer.Instance.PlayGlitter();
-                SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                CameraControl.Instance.FlashOnce(1f);
                 goAway.Play();
 
                 yield return new WaitForSeconds(0.3f);

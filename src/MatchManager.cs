@@ -80,8 +80,8 @@ public class MatchManager {
         ResetMatch();
 
         // The MusicPlayer is destroyed so the next scene can create its own.
-        if (SingletonMonobehaviour<MusicPlayer>.Instance != null) {
-            GameObject.Destroy(SingletonMonobehaviour<MusicPlayer>.Instance.gameObject);
+        if (MusicPlayer.Instance != null) {
+            GameObject.Destroy(MusicPlayer.Instance.gameObject);
         }
 
         // AI matches and rematches skip the intermediate screen; a rematch flag is consumed here.

@@ -137,20 +137,20 @@ public class MatchResultScreen : MonoBehaviour
                 {
                     state = 3;
                     
-                    SingletonMonobehaviour<MusicPlayer>.Instance.Stop();                
+                    MusicPlayer.Instance.Stop();                
                     SoundEffectPlayer.Instance.PlayBig();
                     rematch1PAnim.Play("ButtonPress");
                     toTitle1PAnim.gameObject.SetActive(false);
                     toTitle2PAnim.gameObject.SetActive(false);
-                    SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                    CameraControl.Instance.FlashOnce(1f);
                     yield return new WaitForSeconds(0.1f);
-                    SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                    CameraControl.Instance.FlashOnce(1f);
                     yield return new WaitForSeconds(0.2f);
                     rematch1PAnimExpand.Play();
                     rematch1PAnim.Play("ButtonShake");
                     rematch2PAnimExpand.Play();
                     rematch2PAnim.Play("ButtonShake");
-                    SingletonMonobehaviour<MusicPlayer>.Instance.PlayRematch();
+                    MusicPlayer.Instance.PlayRematch();
                     yield return new WaitForSeconds(0.1f);
                     anchorLeftButton.Play("AnchorLeftToCenter");
                     anchorRightButton.Play("AnchorRightToCenter");
@@ -188,20 +188,20 @@ public class MatchResultScreen : MonoBehaviour
                 else if (InputUtility.GetTouchStateInSprite(rematch2PArea) == TouchState.Begin && !MatchManager.isAi)
                 {
                     state = 3;
-                     SingletonMonobehaviour<MusicPlayer>.Instance.Stop();                
+                     MusicPlayer.Instance.Stop();                
                     SoundEffectPlayer.Instance.PlayBig();
                     rematch2PAnim.Play("ButtonPress");
                     toTitle1PAnim.gameObject.SetActive(false);
                     toTitle2PAnim.gameObject.SetActive(false);
-                    SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                    CameraControl.Instance.FlashOnce(1f);
                     yield return new WaitForSeconds(0.1f);
-                    SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                    CameraControl.Instance.FlashOnce(1f);
                     yield return new WaitForSeconds(0.2f);
                     rematch1PAnimExpand.Play();
                     rematch1PAnim.Play("ButtonShake");
                     rematch2PAnimExpand.Play();
                     rematch2PAnim.Play("ButtonShake");
-                    SingletonMonobehaviour<MusicPlayer>.Instance.PlayRematch();
+                    MusicPlayer.Instance.PlayRematch();
                     yield return new WaitForSeconds(0.1f);
                     anchorLeftButton.Play("AnchorLeftToCenter");
                     anchorRightButton.Play("AnchorRightToCenter");
@@ -458,7 +458,7 @@ public class MatchResultScreen : MonoBehaviour
         float runtime = 0;
         Color oldColor = blackFade.color;
         blackFade.enabled = true;
-        SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+        MusicPlayer.Instance.FadeOut();
         while (true)
         {
             blackFade.color = new Color(oldColor.r, oldColor.g, oldColor.b, runtime / second);
@@ -487,7 +487,7 @@ public class MatchResultScreen : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        SingletonMonobehaviour<MusicPlayer>.Instance.PlayMatchResult();
+        MusicPlayer.Instance.PlayMatchResult();
         yield return StartCoroutine(CRBlackGoOut(0.3f));
 
         StartCoroutine(CRCharacterRunning(ladybomb, 98, 0.3f));
@@ -506,16 +506,16 @@ public class MatchResultScreen : MonoBehaviour
         }
 
 
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.5f);
-        SingletonMonobehaviour<CameraControl>.Instance.Shake(0.4f, 0.5f);
+        CameraControl.Instance.FlashOnce(0.5f);
+        CameraControl.Instance.Shake(0.4f, 0.5f);
         
         state = 1;
         SoundEffectPlayer.Instance.PlayCheers();
         SoundEffectPlayer.Instance.PlayNoiseHit();
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.8f);
-        SingletonMonobehaviour<DiscoBall>.Instance.GetComponent<SpriteRenderer>().color = Color.white;
+        CameraControl.Instance.FlashOnce(0.8f);
+        DiscoBall.Instance.GetComponent<SpriteRenderer>().color = Color.white;
         cameraAnim.Play();
-        SingletonMonobehaviour<DiscoBall>.Instance.Spin();
+        DiscoBall.Instance.Spin();
         
 
 

@@ -28,7 +28,7 @@ public class MemorialHallButton : MonoBehaviour {
 		SoundEffectPlayer.Instance.PlayClick ();
 		touchAnimation.Stop ();
 		touchAnimation.Play ();
-		SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut ();
+		MusicPlayer.Instance.FadeOut ();
 		// The music fades during the press. The black transition starts at 0.3 s and the scene
 		// loads at 1.3 s.
 		yield return new WaitForSeconds (0.3f);

@@ -27,7 +27,7 @@ public class ModeSelect : SingletonMonobehaviour<ModeSelect>
             {
                 if (!InputUtility.disabledInput)
                 {
-                    SingletonMonobehaviour<BackToTitle>.Instance.Back();
+                    BackToTitle.Instance.Back();
                     break;
                 }
             }

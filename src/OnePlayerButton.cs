@@ -38,8 +38,8 @@ public class OnePlayerButton : MonoBehaviour
                 }
 
                 SoundEffectPlayer.Instance.PlayGameStart();
-                if (SingletonMonobehaviour<MusicPlayer>.Instance != null)
-                    SingletonMonobehaviour<MusicPlayer>.Instance.FadeOut();
+                if (MusicPlayer.Instance != null)
+                    MusicPlayer.Instance.FadeOut();
                 stop.Stop();
                 stop.transform.localScale = Vector3.zero;
                 push.Play("PlayStylePress");
@@ -54,7 +54,7 @@ public class OnePlayerButton : MonoBehaviour
                 // BeginMatch.
                 InputUtility.DisableInput();
 
-                SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(1f);
+                CameraControl.Instance.FlashOnce(1f);
                 yield return new WaitForSeconds(1f);
                 InputUtility.EnableInput();
                 MatchManager.BeginMatch(isRandom: false, ai: true, hardAi: false);

@@ -36,7 +36,7 @@ public class PBHitButton : MonoBehaviour
             directionRotationTop = !directionRotationTop;
         }
         // The logic receives !bottom, so the flag it gets is true when the top button was pressed.
-        SingletonMonobehaviour<PBBaseballLogic>.Instance.HitTheBallFromButton(ind, !bottom, t);
+        PBBaseballLogic.Instance.HitTheBallFromButton(ind, !bottom, t);
     }
 
     bool IsTouched()

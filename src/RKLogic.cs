@@ -114,7 +114,7 @@ public class RKLogic : MonoBehaviour
 
         winner.Yay();
 
-        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+        CameraControl.Instance.GameSet();
 
         yield return new WaitForSeconds(3.0f);
 

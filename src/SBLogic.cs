@@ -72,7 +72,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			// AI.
 			if(MatchManager.isAi)
 			{
-				SingletonMonobehaviour<SBAIManager>.Instance.ResetAI();
+				SBAIManager.Instance.ResetAI();
 			}
 			
 			state = SBLogicState.Playing;
@@ -115,7 +115,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		CreateCustomer(playerAbove);
 		if(MatchManager.isAi)
 		{
-			SingletonMonobehaviour<SBAIManager>.Instance.ResetAI();
+			SBAIManager.Instance.ResetAI();
 		}
 		
 		playerAbove.EnableButton();
@@ -148,7 +148,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		CreateShadowBurger(playerAbove);
 		if(MatchManager.isAi)
 		{
-			SingletonMonobehaviour<SBAIManager>.Instance.ResetAI();
+			SBAIManager.Instance.ResetAI();
 		}
 		
 		playerAbove.EnableButton();
@@ -498,7 +498,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 
 			if(player == playerAbove)
 			{
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2++;
+				ScoreManager.Instance.ScoreP2++;
 				
 				bbjAnimation.Remember();
 
@@ -510,7 +510,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			}
 			else
 			{															
-				SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1++;
+				ScoreManager.Instance.ScoreP1++;
 				
 				ldbAnimation.Remember();
 				
@@ -521,7 +521,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			
 			// Seven points ends the match; the opponent's buttons are also disabled so they cannot
 			// score during the ending.
-			if(SingletonMonobehaviour<ScoreManager>.Instance.IsEitherPlayerEqualToOrOver(7))
+			if(ScoreManager.Instance.IsEitherPlayerEqualToOrOver(7))
 			{
 				other.DisableButton();
 				StartCoroutine(Flash());
@@ -624,8 +624,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			// ScoreP2 was just incremented in CheckAmount, so it is 1 to 7 here and picks a slot
 			// in the 7-entry row of served customers; a score above 7 would index past the end of
 			// the array.
-			player.currentCustomer.transform.position = new Vector3(posX[SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2-1],
-								                                    posY[SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2-1],
+			player.currentCustomer.transform.position = new Vector3(posX[ScoreManager.Instance.ScoreP2-1],
+								                                    posY[ScoreManager.Instance.ScoreP2-1],
 								                                    0.0f);
 			
 			
@@ -644,7 +644,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		
 			// After the match-winning point no new round starts; Flash drives the end of the match
 			// instead.
-			if(!SingletonMonobehaviour<ScoreManager>.Instance.IsEitherPlayerEqualToOrOver(7))
+			if(!ScoreManager.Instance.IsEitherPlayerEqualToOrOver(7))
 			{
 				StartCoroutine("ResetRoundCorrectAbove");
 			}
@@ -723,8 +723,8 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			
 			// ScoreP1 is 1 to 7 here and selects the slot; a score of 0 or above 7 would index
 			// outside the array.
-			player.currentCustomer.transform.position = new Vector3(posX[SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1-1],
-								                                    posY[SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1-1],
+			player.currentCustomer.transform.position = new Vector3(posX[ScoreManager.Instance.ScoreP1-1],
+								                                    posY[ScoreManager.Instance.ScoreP1-1],
 								                                    0.0f);
 			
 			player.currentCustomerSprite.sortingOrder = 4;
@@ -738,7 +738,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 			
 			player.currentCustomer = null;
 			player.currentCustomerSprite = null;
-			if(!SingletonMonobehaviour<ScoreManager>.Instance.IsEitherPlayerEqualToOrOver(7))
+			if(!ScoreManager.Instance.IsEitherPlayerEqualToOrOver(7))
 			{
 				StartCoroutine("ResetRoundCorrectBelow");
 			}
@@ -832,15 +832,15 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		StopGameRoutine();
 		
 		yield return new WaitForSeconds(1.25f);
-		SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+		CameraControl.Instance.GameSet();
 		yield return new WaitForSeconds(2.0f);
 		
 		SceneTransitionManager.GoToResultScreen (
-		                                         SingletonMonobehaviour<ScoreManager>.Instance.ScoreP1,
-		                                         SingletonMonobehaviour<ScoreManager>.Instance.ScoreP2,
+		                                         ScoreManager.Instance.ScoreP1,
+		                                         ScoreManager.Instance.ScoreP2,
 		                                         "Stacked",
 		                                         "Burger",
-			                                     SingletonMonobehaviour<ScoreManager>.Instance.Judgment()
+			                                     ScoreManager.Instance.Judgment()
 		                                        );
 	}
 	
@@ -850,7 +850,7 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		if(MatchManager.isAi)
 		{
 			playerAbove.isAI = true;
-			SingletonMonobehaviour<SBAIManager>.Instance.StartAI();
+			SBAIManager.Instance.StartAI();
 		}
 		
 	}

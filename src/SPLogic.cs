@@ -77,7 +77,7 @@ public class SPLogic : SingletonMonobehaviour<SPLogic>
 
         yield return new WaitForSeconds(3f);
 
-        SingletonMonobehaviour<CameraControl>.Instance.GameSet();
+        CameraControl.Instance.GameSet();
 
         // Freezes every Animator in the scene so the final frame holds until the results screen
         // loads.

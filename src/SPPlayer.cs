@@ -96,11 +96,11 @@ public class SPPlayer : MonoBehaviour
     {
         yield return new WaitForSeconds(0.7f);
         animation.Play();
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
+        CameraControl.Instance.FlashOnce(0.4f);
         SoundEffectPlayer.Instance.PlayBlinkLost(555f);
         // Two flashes with blink sounds, 0.86 s apart.
         yield return new WaitForSeconds(0.86f);
-        SingletonMonobehaviour<CameraControl>.Instance.FlashOnce(0.4f);
+        CameraControl.Instance.FlashOnce(0.4f);
         SoundEffectPlayer.Instance.PlayBlinkLost(555f);
     }
 }

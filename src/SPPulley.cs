@@ -171,7 +171,7 @@ public class SPPulley : MonoBehaviour
                 spine.AboutToWin();
                 stand.Fever();
             }
-            SingletonMonobehaviour<SPLogic>.Instance.UsePulleyStep(player, (stepPercentHeights[level]));
+            SPLogic.Instance.UsePulleyStep(player, (stepPercentHeights[level]));
             // Any rotation past the target is dropped and does not count toward the next step.
             accumulateDegree = 0f;
             countStep++;
@@ -183,7 +183,7 @@ public class SPPulley : MonoBehaviour
                 // the AI loop exits.
                 if(level > maxLevel)
                 {
-                    SingletonMonobehaviour<SPLogic>.Instance.DeclarePlayerWin(player);
+                    SPLogic.Instance.DeclarePlayerWin(player);
                 }
             }
         }
@@ -291,7 +291,7 @@ public class SPPulley : MonoBehaviour
         accuSample = totalAccumulateDegree;
 
 
-        if (!SingletonMonobehaviour<SPLogic>.Instance.IsInPlay())
+        if (!SPLogic.Instance.IsInPlay())
         {
             return;
         }
@@ -307,13 +307,13 @@ public class SPPulley : MonoBehaviour
             Glow(false);
 
             int fingerID;
-            if (InputUtility.IsTouchedBeganInSprite(pulleySprite, out fingerID, SingletonMonobehaviour<CameraControl>.Instance.camera))
+            if (InputUtility.IsTouchedBeganInSprite(pulleySprite, out fingerID, CameraControl.Instance.camera))
             {
                 Touch? t = InputUtility.GetTouchFromFingerID(fingerID);
                 heldFingerId = fingerID;
                 state = PulleyState.Hold;
                 Vector3 pos =
-                    InputUtility.ConvertScreenToWorldPoint(new Vector3(t.Value.position.x, t.Value.position.y, 0f), SingletonMonobehaviour<CameraControl>.Instance.camera);
+                    InputUtility.ConvertScreenToWorldPoint(new Vector3(t.Value.position.x, t.Value.position.y, 0f), CameraControl.Instance.camera);
                 oldDegree = GetDegreeComparePositionToSprite(pos, pulleySprite);
             }
         }
@@ -326,7 +326,7 @@ public class SPPulley : MonoBehaviour
             if (t != null)
             {
                 Vector3 pos =
-                    InputUtility.ConvertScreenToWorldPoint(new Vector3(t.Value.position.x, t.Value.position.y, 0f), SingletonMonobehaviour<CameraControl>.Instance.camera);
+                    InputUtility.ConvertScreenToWorldPoint(new Vector3(t.Value.position.x, t.Value.position.y, 0f), CameraControl.Instance.camera);
                 float newDegree = GetDegreeComparePositionToSprite(pos, pulleySprite);
 
                 float deltaDegree = 0f;

@@ -7,8 +7,8 @@ public abstract class SRTrigger : MonoBehaviour {
 	/// </summary>
 	protected virtual void OnTriggerEnter2D (Collider2D coll)
 	{
-		SingletonMonobehaviour<SRCenterButton>.Instance.Available ();
-		SingletonMonobehaviour<SRCenterButton>.Instance.RegisterEvent (Event, OffEvent);
+		SRCenterButton.Instance.Available ();
+		SRCenterButton.Instance.RegisterEvent (Event, OffEvent);
 	}
 	
 	/// <summary>
@@ -16,8 +16,8 @@ public abstract class SRTrigger : MonoBehaviour {
 	/// </summary>
 	private void OnTriggerExit2D (Collider2D coll)
 	{
-		SingletonMonobehaviour<SRCenterButton>.Instance.NotAvailable ();
-		SingletonMonobehaviour<SRCenterButton>.Instance.UnregisterEvent ();
+		SRCenterButton.Instance.NotAvailable ();
+		SRCenterButton.Instance.UnregisterEvent ();
 	}
 
 	#region Abstract Functions

@@ -34,15 +34,15 @@ public class SRWalkButton : MonoBehaviour {
 
 				// A press runs the center button's off event once. Walking happens only on Hold,
 				// once per frame.
-				SingletonMonobehaviour<SRCenterButton>.Instance.RunOffEvent ();
+				SRCenterButton.Instance.RunOffEvent ();
 				SoundEffectPlayer.Instance.PlayFlowerDrop (555);
 			}
 
 			if (tst == TouchState.Hold) {
 				if (right)
-					SingletonMonobehaviour<SRCharacterControl>.Instance.WalkRight ();
+					SRCharacterControl.Instance.WalkRight ();
 				else
-					SingletonMonobehaviour<SRCharacterControl>.Instance.WalkLeft ();
+					SRCharacterControl.Instance.WalkLeft ();
 			}
 
 			yield return null;

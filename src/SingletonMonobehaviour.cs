@@ -10,11 +10,11 @@ public abstract class SingletonMonobehaviour<T> : MonoBehaviour where T : class,
     {
         get
         {
-            if (SingletonMonobehaviour<T>.instance == null)
+            if (instance == null)
             {
-                SingletonMonobehaviour<T>.instance = FindObjectOfType(typeof(T)) as T;
+                instance = FindObjectOfType(typeof(T)) as T;
             }
-            return SingletonMonobehaviour<T>.instance;
+            return instance;
         }
     }
 
@@ -23,7 +23,7 @@ public abstract class SingletonMonobehaviour<T> : MonoBehaviour where T : class,
     /// </summary>
     void OnDestroy()
     {
-        SingletonMonobehaviour<T>.instance = null;
+        instance = null;
     }
 }
 

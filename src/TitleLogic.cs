@@ -82,7 +82,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic> {
 		foreach (GameObject g in suddenEnable)
 			g.SetActive (false);
 		if (SceneTransitionManager.titleWithoutSwipe) {
-			SingletonMonobehaviour<MusicPlayer>.Instance.PlayTitleScreen ();
+			MusicPlayer.Instance.PlayTitleScreen ();
 		} else {
 			transition.Play ("TransitionIn");
 		}
@@ -153,7 +153,7 @@ public class TitleLogic : SingletonMonobehaviour<TitleLogic> {
 	IEnumerator TitleSongDelayRoutine ()
 	{
 		yield return new WaitForSeconds (0.5f);
-		SingletonMonobehaviour<MusicPlayer>.Instance.PlayTitleScreen ();
+		MusicPlayer.Instance.PlayTitleScreen ();
 	}
 	
 	IEnumerator EnableEverythingRoutine ()

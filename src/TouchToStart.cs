@@ -39,10 +39,10 @@ public class TouchToStart : MonoBehaviour {
 					print ("Touched review too...");
 				} else {
 					SoundEffectPlayer.Instance.PlayBig ();
-					SingletonMonobehaviour<MusicPlayer>.Instance.DontDestroy ();
+					MusicPlayer.Instance.DontDestroy ();
 					print ("Go to next screen!");
 					touched.Play ("TouchToStartTouched");
-					SingletonMonobehaviour<CameraControl>.Instance.FlashOnce (1);
+					CameraControl.Instance.FlashOnce (1);
 					InputUtility.DisableInput ();
 					// The scene changes 0.85 s after the tap: 0.25 s before the transition, then
 					// 0.6 s for it.

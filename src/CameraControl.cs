@@ -121,7 +121,7 @@ public class CameraControl : SingletonMonobehaviour<CameraControl> {
 
     public void CompletelyDark () {
         whiteFlash.SetActive (true);
-        whiteFlashRenderer.color = new Color (0f, 0f, 0f, 1f);
+        whiteFlashRenderer.color = Color.black;
     }
 
     public void RestoreScreenEffect () {

@@ -366,7 +366,7 @@ public class MatchResultScreen : MonoBehaviour
             Vector3 targetPos = icon.centerAnchor.transform.position;
 
             Vector3 fromScale = icon.transform.localScale;
-            Vector3 targetScale = new Vector3(1f, 1f, 1f);
+            Vector3 targetScale = Vector3.one;
 
             // Phase 0 moves the icon to the centre anchor and plays a sound. Phase 1 moves it to
             // the banner while shrinking it from scale 2 to 1. Phase 2 lights the banner's star

@@ -107,9 +107,9 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		playerAbove.burgerCenter.transform.position = new Vector3(0.0f, 4.46f, 0.0f);
 		playerAbove.burgerRight.transform.position = new Vector3(-1.75f, 4.46f, 0.0f);
 
-		playerAbove.burgerLeft.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerAbove.burgerCenter.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerAbove.burgerRight.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		playerAbove.burgerLeft.transform.localScale = Vector3.one;
+		playerAbove.burgerCenter.transform.localScale = Vector3.one;
+		playerAbove.burgerRight.transform.localScale = Vector3.one;
 	
 		CreateShadowBurger(playerAbove);
 		CreateCustomer(playerAbove);
@@ -138,9 +138,9 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		playerAbove.burgerCenter.transform.position = new Vector3(0.0f, 4.46f, 0.0f);
 		playerAbove.burgerRight.transform.position = new Vector3(-1.75f, 4.46f, 0.0f);
 
-		playerAbove.burgerLeft.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerAbove.burgerCenter.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerAbove.burgerRight.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		playerAbove.burgerLeft.transform.localScale = Vector3.one;
+		playerAbove.burgerCenter.transform.localScale = Vector3.one;
+		playerAbove.burgerRight.transform.localScale = Vector3.one;
 		
 		// Wrong stacks are destroyed here; a correct round instead moves the pieces into the
 		// served customer.
@@ -171,9 +171,9 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		playerBelow.burgerCenter.transform.position = new Vector3(0.0f, -4.46f, 0.0f);
 		playerBelow.burgerRight.transform.position = new Vector3(1.75f, -4.46f, 0.0f);
 
-		playerBelow.burgerLeft.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerBelow.burgerCenter.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerBelow.burgerRight.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		playerBelow.burgerLeft.transform.localScale = Vector3.one;
+		playerBelow.burgerCenter.transform.localScale = Vector3.one;
+		playerBelow.burgerRight.transform.localScale = Vector3.one;
 	
 		CreateShadowBurger(playerBelow);
 		CreateCustomer(playerBelow);
@@ -198,9 +198,9 @@ public class SBLogic : SingletonMonobehaviour<SBLogic> {
 		playerBelow.burgerCenter.transform.position = new Vector3(0.0f, -4.46f, 0.0f);
 		playerBelow.burgerRight.transform.position = new Vector3(1.75f, -4.46f, 0.0f);
 
-		playerBelow.burgerLeft.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerBelow.burgerCenter.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
-		playerBelow.burgerRight.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		playerBelow.burgerLeft.transform.localScale = Vector3.one;
+		playerBelow.burgerCenter.transform.localScale = Vector3.one;
+		playerBelow.burgerRight.transform.localScale = Vector3.one;
 		
 		RemoveBurgerWrong(playerBelow);
 		CreateShadowBurger(playerBelow);

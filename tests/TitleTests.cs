@@ -19,7 +19,7 @@ namespace Tests
             return play;
         }
 
-        /// <summary>Scene loads this issue's scenes ask for but which other issues build.</summary>
+        /// <summary>Any error logged names that scene.</summary>
         static void AssertNoErrorsBut(string scene)
         {
             Assert.All(Engine.Errors, e => Assert.Contains("'" + scene + "'", e));
